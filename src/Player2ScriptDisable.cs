@@ -1,0 +1,26 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class Player2ScriptDisable : MonoBehaviour
+{
+    public virtual void Start()
+    {
+        this.matchSettings = (MatchSettings)GameObject.Find("GameSystem").GetComponent(typeof(MatchSettings));
+        // One player: the human controller is removed so this player falls to AIControl.
+        if ((float)this.matchSettings.playerAmount == 1f)
+        {
+            UnityEngine.Object.Destroy((PlayerControl)base.GetComponent(typeof(PlayerControl)));
+            return;
+        }
+        if ((float)this.matchSettings.playerAmount == 2f)
+        {
+            UnityEngine.Object.Destroy((AIControl)base.GetComponent(typeof(AIControl)));
+            // Two players: the AI and the medium AI trigger are removed; other counts change
+            // nothing.
+            UnityEngine.Object.Destroy(GameObject.Find("AITriggerMedium"));
+        }
+    }
+
+    internal MatchSettings matchSettings;
+}
