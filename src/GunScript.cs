@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class GunScript : MonoBehaviour {
 
-	int state;
+	internal int state;
 	GameObject opponent;
 	LineRenderer lineRenderer;
 

@@ -1,0 +1,10 @@
+// The host's part: the scene table, as Unity's build settings would list the scenes.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	public static void Register()
+	{
+		Engine.Scenes["MainMenu"] = MainMenu;
+	}
+}
