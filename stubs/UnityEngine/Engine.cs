@@ -13,7 +13,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> roots = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		internal static readonly HashSet<Object> destroyQueue = new HashSet<Object>();
+		internal static readonly HashSet<Object> destroyQueue = new HashSet<Object>(ReferenceEqualityComparer.Instance);
 		internal static bool building;
 		internal static string pendingScene;
 		internal static int frameCount;
@@ -335,7 +335,7 @@ namespace UnityEngine
 			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
 			if (!source)
 				throw new ArgumentException("The Object you want to instantiate is null.");
-			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			GameObject copy = CloneObject(source, map);
 			copy.name = source.name + "(Clone)";
 			foreach (KeyValuePair<Object, Object> pair in map)

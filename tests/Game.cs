@@ -1,0 +1,35 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game as the example does, with PlayerPrefs in a file of the test's own.</summary>
+public static class Game
+{
+	/// <summary>A fresh start at the main menu, then the commands; returns everything printed.</summary>
+	public static string Run(string commands, string prefs = null)
+	{
+		string file = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+		if (prefs != null)
+			File.WriteAllText(file, prefs.Replace(' ', '\n'));
+		Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", file);
+		return Again(commands);
+	}
+
+	/// <summary>A restart of the game on the same PlayerPrefs file.</summary>
+	public static string Again(string commands)
+	{
+		Engine.Reset();
+		Scenes.Register();
+		StringWriter output = new StringWriter();
+		Program.Run(new StringReader(commands.Replace(';', '\n')), output);
+		return output.ToString();
+	}
+
+	public static T Find<T>(string path) where T : Component
+	{
+		return Program.Find(path).GetComponent<T>();
+	}
+}
