@@ -24,6 +24,12 @@ public static class Program
 		Engine.Output = output.WriteLine;
 		Engine.LoadScene("MainMenu");
 		output.WriteLine("scene MainMenu loaded");
+		Commands(input, output);
+	}
+
+	/// <summary>Runs commands on the game as it stands.</summary>
+	public static void Commands(TextReader input, TextWriter output)
+	{
 		string line;
 		while (!Engine.QuitRequested && (line = input.ReadLine()) != null)
 		{
@@ -202,6 +208,8 @@ public static class Program
 				foreach (PropertyInfo p in c.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
 					if (p.GetIndexParameters().Length == 0)
 						values.Add(p.Name + "=" + Format(p.GetValue(c)));
+			if (c is Renderer r)
+				values.Add("material=" + r.material);
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 				if (!(c is MonoBehaviour) && f.DeclaringType.Assembly == typeof(Engine).Assembly)
 					values.Add(f.Name + "=" + Format(f.GetValue(c)));

@@ -28,6 +28,15 @@ public static class Game
 		return output.ToString();
 	}
 
+	/// <summary>More commands on the game as it stands.</summary>
+	public static string More(string commands)
+	{
+		StringWriter output = new StringWriter();
+		Engine.Output = output.WriteLine;
+		Program.Commands(new StringReader(commands.Replace(';', '\n')), output);
+		return output.ToString();
+	}
+
 	public static T Find<T>(string path) where T : Component
 	{
 		return Program.Find(path).GetComponent<T>();
