@@ -28,7 +28,8 @@ public static partial class Scenes
 			playerKit = MakePlayerKit();
 		PlayerKit kit = playerKit;
 
-		GameObject player = Build.Obj("Player " + number, null, typeof(PlayerControl), typeof(LoadPlayerCharacter), typeof(SoundScript), typeof(AudioSource));
+		GameObject player = Build.Obj("Player " + number, null, typeof(PlayerControl), typeof(LoadPlayerCharacter));
+		Build.Sounds(player);
 		Build.At(player, 0, 0.5f, number == 1 ? 9 : -9);
 		player.transform.rotation = Quaternion.Euler(0, number == 1 ? 0 : 180, 0);
 
@@ -56,8 +57,6 @@ public static partial class Scenes
 		load.solarBall = kit.solarBall;
 		load.roboBall = kit.roboBall;
 
-		player.GetComponent<SoundScript>().musicFadeRate = 2;
-		player.GetComponent<SoundScript>().musicPitchRate = 2;
 		Build.Obj("AICharacterCollider", player, typeof(AICharacterCollider), typeof(Collider));
 
 		if (number == 2)
@@ -88,7 +87,7 @@ public static partial class Scenes
 
 		// The surge under a player: a ball touching it goes to top speed; it goes after 3 s.
 		kit.energySurge = Build.Tagged(Build.Prefab("EnergySurge", typeof(MeshRenderer), typeof(Collider)), "EnergySurge");
-		RemovedAfter(kit.energySurge, 3);
+		Build.RemovedAfter(kit.energySurge, 3);
 
 		// The meter: its texture offset shows the level (0 to 3).
 		kit.energyAmount = Build.Prefab("EnergyAmount", typeof(MeshRenderer));
@@ -109,12 +108,12 @@ public static partial class Scenes
 
 		// FroBall: a wall that keeps the player on one side, shaking the camera, 10 s.
 		kit.froBallMove = Build.Tagged(Build.Prefab("FroBallSpecialMove", typeof(FroBallCameraShake), typeof(MeshRenderer), typeof(Collider)), "Environment");
-		RemovedAfter(kit.froBallMove, 10);
+		Build.RemovedAfter(kit.froBallMove, 10);
 
 		// RoboBall: two guns beam at the opponent; the controller removes it after 6.5 s.
-		kit.roboBallMove = Build.Prefab("RoboBallSpecialMove", typeof(RoboBallSpecialMoveController), typeof(SoundScript), typeof(AudioSource));
+		kit.roboBallMove = Build.Prefab("RoboBallSpecialMove", typeof(RoboBallSpecialMoveController));
+		Build.Sounds(kit.roboBallMove);
 		Build.Anim(kit.roboBallMove, "RoboBallSpecialMoveAnim");
-		kit.roboBallMove.GetComponent<SoundScript>().musicFadeRate = 2;
 		RoboBallSpecialMoveController robo = kit.roboBallMove.GetComponent<RoboBallSpecialMoveController>();
 		robo.gun1 = Build.Obj("Gun1", kit.roboBallMove, typeof(GunScript), typeof(LineRenderer));
 		robo.gun2 = Build.Obj("Gun2", kit.roboBallMove, typeof(GunScript), typeof(LineRenderer));
@@ -124,7 +123,7 @@ public static partial class Scenes
 
 		// SolarBall: four fading shockwaves, the arena's particles and small orbiting rocks, 10 s.
 		kit.solarBallMove = Build.Prefab("SolarBallSpecialMove", typeof(Shockwave), typeof(ShockwavePC));
-		RemovedAfter(kit.solarBallMove, 10);
+		Build.RemovedAfter(kit.solarBallMove, 10);
 		Shockwave shockwave = kit.solarBallMove.GetComponent<Shockwave>();
 		shockwave.speed = 0.5f;
 		shockwave.shockwaves = new GameObject[4];
@@ -138,8 +137,9 @@ public static partial class Scenes
 			Build.Obj("Rock " + i, kit.solarBallMove, typeof(SpecialMoveRotatingRocks), typeof(MeshRenderer));
 
 		// KeeperBall: a tag team of two more Nino La Vidas beside the player, turning as it rolls, 10 s.
-		kit.keeperBallMove = Build.Prefab("KeeperBallSpecialMove", typeof(KeeperBallSpecialMoveRotate), typeof(SoundScript), typeof(AudioSource));
-		RemovedAfter(kit.keeperBallMove, 10);
+		kit.keeperBallMove = Build.Prefab("KeeperBallSpecialMove", typeof(KeeperBallSpecialMoveRotate));
+		Build.Sounds(kit.keeperBallMove);
+		Build.RemovedAfter(kit.keeperBallMove, 10);
 		kit.keeperBallMove.GetComponent<KeeperBallSpecialMoveRotate>().endSound = Build.Sound("KeeperBallSpecialMoveEnd");
 		for (int i = 1; i <= 2; i++)
 		{
@@ -167,12 +167,5 @@ public static partial class Scenes
 	{
 		if (part.name.EndsWith("Eyes") || part.name.EndsWith("Mouth"))
 			part.GetComponent<Renderer>().material.mainTextureOffset = new Vector2(1, 1);
-	}
-
-	static void RemovedAfter(GameObject go, float seconds)
-	{
-		DestroyObject destroy = Build.Get<DestroyObject>(go);
-		destroy.startDestroy = true;
-		destroy.time = seconds;
 	}
 }

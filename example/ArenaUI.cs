@@ -12,7 +12,8 @@ public static partial class Scenes
 	/// </summary>
 	static GameObject UIPrefab(int players, string arena)
 	{
-		GameObject ui = Build.Prefab(players + "PlayerUI", typeof(Canvas), typeof(UIManager), typeof(SoundScript), typeof(AudioSource));
+		GameObject ui = Build.Prefab(players + "PlayerUI", typeof(Canvas), typeof(UIManager));
+		Build.Sounds(ui);
 		Build.Anim(ui, "1PlayerUIPlayer1Wins", "1PlayerUIPlayer2Wins", "1PlayerUIDraw", "2PlayerUIPlayer1Wins", "2PlayerUIPlayer2Wins", "2PlayerUIDraw");
 		UIManager manager = ui.GetComponent<UIManager>();
 		manager.playerAmount = players;
@@ -91,7 +92,8 @@ public static partial class Scenes
 	/// <summary>The pause menu template; the host's `send PauseCanvas(Clone) Destroy` ends PauseMenuOutro.</summary>
 	static Canvas PausePrefab()
 	{
-		GameObject pause = Build.Prefab("PauseCanvas", typeof(Canvas), typeof(Pause), typeof(Animator), typeof(SoundScript), typeof(AudioSource));
+		GameObject pause = Build.Prefab("PauseCanvas", typeof(Canvas), typeof(Pause), typeof(Animator));
+		Build.Sounds(pause);
 		pause.GetComponent<Pause>().buttonSelect = Build.Sound("ButtonSelect", 0.2f);
 		return pause.GetComponent<Canvas>();
 	}

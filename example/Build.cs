@@ -34,6 +34,24 @@ public static class Build
 		return Obj(name, prefabs, components);
 	}
 
+	/// <summary>An AudioSource and a SoundScript with fade and pitch rates above zero.</summary>
+	public static SoundScript Sounds(GameObject go)
+	{
+		Get<AudioSource>(go);
+		SoundScript sound = Get<SoundScript>(go);
+		sound.musicFadeRate = 2;
+		sound.musicPitchRate = 2;
+		return sound;
+	}
+
+	/// <summary>DestroyObject set to remove the object that many seconds after it starts.</summary>
+	public static void RemovedAfter(GameObject go, float seconds)
+	{
+		DestroyObject destroy = Get<DestroyObject>(go);
+		destroy.startDestroy = true;
+		destroy.time = seconds;
+	}
+
 	public static T Get<T>(GameObject go) where T : Component
 	{
 		return go.GetComponent<T>() ?? go.AddComponent<T>();

@@ -39,7 +39,7 @@ public static partial class Scenes
 	static void MenuCanvas()
 	{
 		GameObject canvas = Build.Obj("Canvas", null, typeof(Canvas));
-		MenuSounds(canvas);
+		Build.Sounds(canvas);
 		Build.Anim(canvas, "MainMenuIntro", "LogoAnim", "MainMenuIcons", "LogoMoveAnim", "CharacterIcons", "LevelIcons",
 			"TimeIcons", "DifficultyIcons", "PlayIcon", "MilestoneIcons", "OptionsIcons", "LoadingScreenIntro",
 			"KeeperBallMilestoneIcons", "FroBallMilestoneIcons", "SolarBallMilestoneIcons", "RoboBallMilestoneIcons",
@@ -191,9 +191,8 @@ public static partial class Scenes
 	/// <summary>A particle template that removes itself a second after it appears.</summary>
 	static ParticleSystem MenuParticles(string name)
 	{
-		GameObject particles = Build.Prefab(name, typeof(ParticleSystem), typeof(DestroyObject));
-		particles.GetComponent<DestroyObject>().startDestroy = true;
-		particles.GetComponent<DestroyObject>().time = 1;
+		GameObject particles = Build.Prefab(name, typeof(ParticleSystem));
+		Build.RemovedAfter(particles, 1);
 		return particles.GetComponent<ParticleSystem>();
 	}
 
@@ -211,7 +210,7 @@ public static partial class Scenes
 	static void MenuCrowd(string name, float x)
 	{
 		GameObject stand = Build.At(Build.Obj(name, null), x, 1, 2);
-		MenuSounds(stand);
+		Build.Sounds(stand);
 		CrowdManager manager = stand.AddComponent<CrowdManager>();
 		manager.crowd = new GameObject[4];
 		for (int i = 0; i < 4; i++)
@@ -233,15 +232,6 @@ public static partial class Scenes
 		music.musicPitchRate = 2;
 		music.startVolume = 1;
 		music.startLoop = true;
-	}
-
-	/// <summary>An AudioSource and a SoundScript with fade and pitch rates above zero.</summary>
-	static void MenuSounds(GameObject go)
-	{
-		go.AddComponent<AudioSource>();
-		SoundScript sound = go.AddComponent<SoundScript>();
-		sound.musicFadeRate = 2;
-		sound.musicPitchRate = 2;
 	}
 
 	/// <summary>A button with its Image, shown or hidden.</summary>
