@@ -37,6 +37,16 @@ public static class Game
 		return output.ToString();
 	}
 
+	/// <summary>A match started as the menu's choices start it, through MatchSettings, up to the countdown's end.</summary>
+	public static string Match(int players, string player1, string player2, string level, int seconds = 60, string difficulty = "Medium", string prefs = "PlayIntro=1 NinoLaVidaMilestone=1")
+	{
+		return Run("frames 1; send GameSystem SetPlayerAmount " + players + "; send GameSystem SetPlayer1Character " + player1
+			+ "; send GameSystem SetPlayer2Character " + player2 + "; send GameSystem SetLevel " + level + "; send GameSystem SetTimeLimit " + seconds
+			+ "; send GameSystem SetAIDifficulty " + difficulty + "; send GameSystem LoadLevel; frames 1; wait 1.2; send " + players + "PlayerUI(Clone) CountdownFinished; frames 1", prefs);
+	}
+
+	public static LevelManager Level { get { return Find<LevelManager>("LevelSystem"); } }
+
 	public static T Find<T>(string path) where T : Component
 	{
 		return Program.Find(path).GetComponent<T>();
