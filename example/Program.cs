@@ -213,7 +213,7 @@ public static class Program
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 				if (!(c is MonoBehaviour) && f.DeclaringType.Assembly == typeof(Engine).Assembly)
 					values.Add(f.Name + "=" + Format(f.GetValue(c)));
-			output.WriteLine("  " + c.GetType().Name + (c is Animation || c is AudioSource ? " " + c : "") + (values.Count > 0 ? ": " + string.Join(", ", values) : ""));
+			output.WriteLine("  " + c.GetType().Name + (c is Animation ? " " + c : "") + (values.Count > 0 ? ": " + string.Join(", ", values) : ""));
 		}
 	}
 

@@ -307,11 +307,6 @@ namespace UnityEngine
 		{
 			isPlaying = false;
 		}
-
-		public override string ToString()
-		{
-			return (isPlaying ? "playing " : "stopped ") + (clip == null ? "no clip" : clip.name) + " volume " + volume.ToString("0.00") + " pitch " + pitch.ToString("0.00") + (loop ? " loop" : "") + (mute ? " muted" : "");
-		}
 	}
 
 	public class AudioListener : Behaviour
