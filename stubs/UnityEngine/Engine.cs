@@ -124,7 +124,7 @@ namespace UnityEngine
 					{
 						b.started = true;
 						any = true;
-						Invoke(b, "Start", null, false, true);
+						Invoke(b, "Start", null, false);
 					}
 			}
 		}
@@ -133,7 +133,7 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour b in behaviours.ToArray())
 				if (b.started && Live(b))
-					Invoke(b, message, null, false, false);
+					Invoke(b, message, null, false);
 		}
 
 		/// <summary>Awake for every behaviour of an active object and its active children that has not had it.</summary>
@@ -153,7 +153,7 @@ namespace UnityEngine
 			if (b.awoken || b.destroyed)
 				return;
 			b.awoken = true;
-			Invoke(b, "Awake", null, false, false);
+			Invoke(b, "Awake", null, false);
 		}
 
 		static MethodInfo Method(Type type, string name, int arity)
@@ -164,7 +164,7 @@ namespace UnityEngine
 				return found;
 			for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (m.Name == name && (arity < 0 || m.GetParameters().Length == arity))
+					if (m.Name == name && m.GetParameters().Length == arity)
 					{
 						found = m;
 						break;
@@ -174,15 +174,13 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls a message on one behaviour; an IEnumerator result runs as a coroutine. False when it has no such method.</summary>
-		static bool Invoke(MonoBehaviour b, string name, object arg, bool hasArg, bool runResult)
+		static bool Invoke(MonoBehaviour b, string name, object arg, bool hasArg)
 		{
 			MethodInfo m = Method(b.GetType(), name, hasArg ? 1 : 0);
-			if (m == null && hasArg && arg == null)
-				m = Method(b.GetType(), name, 0);
 			if (m == null)
 				return false;
 			object[] args = null;
-			if (m.GetParameters().Length == 1)
+			if (hasArg)
 			{
 				Type p = m.GetParameters()[0].ParameterType;
 				if (arg != null && !p.IsInstanceOfType(arg))
@@ -215,7 +213,7 @@ namespace UnityEngine
 			if (go.activeInHierarchy)
 				foreach (Component c in go.components.ToArray())
 					if (c is MonoBehaviour b && !b.destroyed)
-						received |= Invoke(b, name, arg, hasArg, true);
+						received |= Invoke(b, name, arg, hasArg);
 			if (!received)
 				Output("Error: SendMessage " + name + " has no receiver!");
 		}
@@ -225,7 +223,7 @@ namespace UnityEngine
 		{
 			foreach (Component c in go.components.ToArray())
 				if (c is MonoBehaviour b && Live(b))
-					Invoke(b, message, info, true, false);
+					Invoke(b, message, info, true);
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
