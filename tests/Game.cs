@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -44,6 +45,9 @@ public static class Game
 			+ "; send GameSystem SetPlayer2Character " + player2 + "; send GameSystem SetLevel " + level + "; send GameSystem SetTimeLimit " + seconds
 			+ "; send GameSystem SetAIDifficulty " + difficulty + "; send GameSystem LoadLevel; frames 1; wait 1.2; send " + players + "PlayerUI(Clone) CountdownFinished; frames 1", prefs);
 	}
+
+	/// <summary>The balls in play (served or launched ones: clones of a Sphere template).</summary>
+	public static GameObject[] Balls { get { return Engine.RootObjects.Where(o => o.name.EndsWith("Sphere(Clone)")).ToArray(); } }
 
 	public static LevelManager Level { get { return Find<LevelManager>("LevelSystem"); } }
 

@@ -260,7 +260,7 @@ public class MainMenuTests
 	public void BackgroundBallsAreServedAndTheMenuPlayerFollowsThem()
 	{
 		Game.Run("wait 2.1", Started);
-		GameObject ball = Engine.RootObjects.First(o => o.name.EndsWith("Sphere(Clone)"));
+		GameObject ball = Game.Balls.First();
 		Assert.NotEqual(Vector3.zero, ball.GetComponent<Rigidbody>().velocity);
 		MenuAI ai = Program.Find("FieldZoneMenu(Clone)/Player 1").GetComponent<MenuAI>();
 		Game.More("trigger \"FieldZoneMenu(Clone)/Player 1/MenuAITrigger\" \"" + ball.name + "\"; wait 0.5");

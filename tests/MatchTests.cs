@@ -17,8 +17,6 @@ public class MatchTests
 		return Engine.RootObjects.Where(o => o.name == name).ToArray();
 	}
 
-	static GameObject[] Balls { get { return Engine.RootObjects.Where(o => o.name.EndsWith("Sphere(Clone)")).ToArray(); } }
-
 	static bool Special(string ball)
 	{
 		return ball.StartsWith("Zapper") || ball.StartsWith("SurgePylons") || ball.StartsWith("Neutraliser");
@@ -35,9 +33,9 @@ public class MatchTests
 	/// <summary>The first ball in play, waiting for one to be served and started.</summary>
 	static GameObject Ball()
 	{
-		Until(() => Balls.Length > 0, 8);
+		Until(() => Game.Balls.Length > 0, 8);
 		Game.More("frames 1");
-		return GameObject.Find(Balls[0].name);
+		return GameObject.Find(Game.Balls[0].name);
 	}
 
 	static string Collide(GameObject ball, string other)
@@ -98,7 +96,7 @@ public class MatchTests
 		Assert.Equal(1, Level.ballCount);
 		Assert.DoesNotContain("Exception", output);
 		Game.More("wait 2");
-		Assert.Single(Balls);
+		Assert.Single(Game.Balls);
 		Assert.Equal("58", ui.timeLimitTexts[0].text);
 	}
 
@@ -132,7 +130,7 @@ public class MatchTests
 		Assert.Single(Named("TutorialCanvas(Clone)"));
 		Assert.Equal(0, Level.state);
 		Assert.Equal(0, Level.ballCount);
-		Assert.Empty(Balls);
+		Assert.Empty(Game.Balls);
 		Assert.Equal(60f, Level.timer);
 	}
 
@@ -162,14 +160,14 @@ public class MatchTests
 		Assert.Equal(6f, Level.ballInterval);
 		Game.More("wait 30");
 		Assert.Equal(5, Level.ballCount);
-		Assert.Equal(5, Balls.Length);
+		Assert.Equal(5, Game.Balls.Length);
 		Assert.Equal(5f, Level.ballInterval);
 		float[] turns = Level.launchers.Select(l => l.transform.localEulerAngles.y).ToArray();
 		Assert.True(turns[0] == 0 || (turns[0] >= 315 - 0.01f && turns[0] <= 345 + 0.01f), "launcher 0 at " + turns[0]);
 		Assert.True(turns[1] == 0 || (turns[1] >= 15 - 0.01f && turns[1] <= 45 + 0.01f), "launcher 1 at " + turns[1]);
 		Assert.Contains(Level.launchers, l => l.GetComponent<Animation>().playing == "FieldZoneLauncher" && l.GetComponent<Animation>()["FieldZoneLauncher"].speed == -1);
 		Game.More("wait 10");
-		Assert.Equal(5, Balls.Length);
+		Assert.Equal(5, Game.Balls.Length);
 	}
 
 	/// <summary>Many serves before play, as CountdownFinished starts the first: the plain share of ball types by arena, one special ball only.</summary>
@@ -182,7 +180,7 @@ public class MatchTests
 		for (int i = 0; i < 600; i++)
 			Level.StartCoroutine(Level.NewBall(false));
 		Game.More("wait 1.6");
-		string[] names = Balls.Select(b => b.name).ToArray();
+		string[] names = Game.Balls.Select(b => b.name).ToArray();
 		Assert.Equal(600, names.Length);
 		Assert.Single(names, Special);
 		Assert.True(Level.specialMoveInPlay);
@@ -199,12 +197,12 @@ public class MatchTests
 		FanScript[] fans = Level.launchers.Select(l => l.transform.Find("FanPoint").GetComponent<FanScript>()).ToArray();
 		FanScript fan = Assert.Single(fans, f => f.state == 1);
 		Assert.Equal("FanStart", fan.GetComponent<AudioSource>().clip.name);
-		Assert.Empty(Balls);
+		Assert.Empty(Game.Balls);
 		Game.More("wait 1.1");
 		Assert.Equal("FanSustain", fan.GetComponent<AudioSource>().clip.name);
 		Assert.True(fan.GetComponent<AudioSource>().loop);
 		Game.More("wait 0.5");
-		Assert.Single(Balls);
+		Assert.Single(Game.Balls);
 		Assert.All(fans, f => Assert.Equal(0, f.state));
 		Assert.Equal("FanStop", fan.GetComponent<AudioSource>().clip.name);
 	}
@@ -374,7 +372,7 @@ public class MatchTests
 		Game.More("wait 3");
 		Assert.Equal(1.2f, Source("Music/MusicSource1").pitch, 3);
 
-		Until(() => Balls.Any(b => b.GetComponent<BallScript>().minSpeed == 9f), 8);
+		Until(() => Game.Balls.Any(b => b.GetComponent<BallScript>().minSpeed == 9f), 8);
 		Game.More("wait 8");
 		Assert.Empty(Named("DesertZoneEnvironmentMove(Clone)"));
 		Game.More("wait 1");
@@ -395,7 +393,7 @@ public class MatchTests
 		Assert.Equal("FieldZoneEnvironmentMoveAnim", move.GetComponent<Animation>().playing);
 		Game.More("wait 6.5");
 		Assert.Equal(10, Level.ballCount);
-		Assert.Equal(10, Balls.Length);
+		Assert.Equal(10, Game.Balls.Length);
 		Assert.Equal("FieldZoneEnvironmentMoveIntroAnim", move.GetComponent<Animation>().playing);
 		Assert.Equal(-1f, move.GetComponent<Animation>()["FieldZoneEnvironmentMoveIntroAnim"].speed);
 		Assert.Equal("Soil", move.GetComponent<AudioSource>().clip.name);
@@ -638,7 +636,7 @@ public class MatchTests
 			Assert.Equal("DesertZoneMusic", Source("Music/MusicSource1").clip.name);
 		foreach (string path in new[] { "1PlayerUI(Clone)", "Player 1", "Player1Crowd", "Launcher1/FanPoint" })
 			Assert.Equal(effects, Source(path) != null);
-		Assert.Equal(effects, Balls[0].GetComponent<AudioSource>() != null);
+		Assert.Equal(effects, Game.Balls[0].GetComponent<AudioSource>() != null);
 	}
 
 	// Job 26

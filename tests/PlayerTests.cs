@@ -20,11 +20,6 @@ public class PlayerTests
 		return Program.Find(path).transform.position.x;
 	}
 
-	static GameObject[] Balls()
-	{
-		return Engine.RootObjects.Where(o => o.name.EndsWith("Sphere(Clone)")).ToArray();
-	}
-
 	static string[] MilestonesShown()
 	{
 		return Engine.RootObjects.Where(o => o.name == "MilestoneCanvas(Clone)").Select(o => o.GetComponent<Milestone>().milestonePic.sprite.name).ToArray();
@@ -50,7 +45,7 @@ public class PlayerTests
 	/// <summary>Sends the balls already seen out through the EscapeBoundary (a ball just served has not started yet).</summary>
 	static void Escape(HashSet<GameObject> seen)
 	{
-		foreach (GameObject ball in Balls())
+		foreach (GameObject ball in Game.Balls)
 			if (!seen.Add(ball))
 				Hit(ball, "EscapeBoundary");
 	}
@@ -61,7 +56,7 @@ public class PlayerTests
 		HashSet<GameObject> seen = new HashSet<GameObject>();
 		for (int i = 0; i < 3000; i++)
 		{
-			GameObject found = Balls().FirstOrDefault(wanted);
+			GameObject found = Game.Balls.FirstOrDefault(wanted);
 			if (found)
 			{
 				Game.More("frames 1");
@@ -98,7 +93,7 @@ public class PlayerTests
 	{
 		LevelManager level = Game.Level;
 		Until(() => level.multiBallDeployFinished);
-		foreach (GameObject ball in Balls())
+		foreach (GameObject ball in Game.Balls)
 		{
 			int points = ball.name == "DoublePointsSphere(Clone)" ? 2 : 1;
 			if (level.player1Score + points <= score1)
@@ -338,7 +333,7 @@ public class PlayerTests
 	{
 		Game.Match(1, "KeeperBall", "KeeperBall", "FieldZone");
 		Game.More("wait 1.6");
-		GameObject ball = Balls().Single();
+		GameObject ball = Game.Balls.Single();
 		Assert.Equal(0f, X("Player 2"));
 		Game.More("trigger \"Player 2/AITriggerMedium\" \"" + ball.name + "\"; wait 0.2");
 		Assert.Same(ball, AI.ballToFollow);
@@ -356,7 +351,7 @@ public class PlayerTests
 	{
 		Game.Match(1, "KeeperBall", character, "FieldZone", difficulty: difficulty);
 		Game.More("wait 1.6");
-		Trigger("Player 2/AITriggerMedium", Balls().Single());
+		Trigger("Player 2/AITriggerMedium", Game.Balls.Single());
 		Game.More("wait 0.2");
 		Assert.Equal(-distance, X("Player 2"), 3);
 	}
@@ -421,8 +416,8 @@ public class PlayerTests
 		Assert.InRange(amount, 10, 20);
 		Assert.Equal(amount.ToString(), ui.addedTimeMultiBallNumbers[0].text);
 		Until(() => level.multiBallDeployFinished);
-		Assert.Equal(amount, Balls().Length);
-		foreach (GameObject ball in Balls())
+		Assert.Equal(amount, Game.Balls.Length);
+		foreach (GameObject ball in Game.Balls)
 			Hit(ball, "ColSouth");
 		Game.More("wait 1.6");
 		Assert.Equal(1, PlayerPrefs.GetInt("Wins"));
@@ -529,7 +524,7 @@ public class PlayerTests
 		Game.More("send TutorialCanvas(Clone) SetNoPanel; wait 1.1");
 		Assert.Equal(new[] { 12 }, shown());
 		Assert.Equal(0, Game.Level.state);
-		Assert.Empty(Balls());
+		Assert.Empty(Game.Balls);
 
 		Game.More("send TutorialCanvas(Clone) SetExit; wait 1.1");
 		Assert.Null(Program.Find("TutorialCanvas(Clone)"));
@@ -537,7 +532,7 @@ public class PlayerTests
 		Assert.Equal(1, PlayerPrefs.GetInt("NinoLaVidaMilestone"));
 		Assert.Equal(1, Game.Level.state);
 		Game.More("wait 8");
-		Assert.NotEmpty(Balls());
+		Assert.NotEmpty(Game.Balls);
 	}
 
 	[Fact]
