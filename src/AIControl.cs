@@ -195,11 +195,8 @@ public class AIControl : MonoBehaviour
 		// Move player on its own using extra movement, think of it as a friction, reduces over time, currently only used in FroBall
 		transform.Translate(new Vector3(froBallExtraMovement * Time.deltaTime, 0, 0));
 		
-		// If the number is positive
-		if (froBallExtraMovement > 0)
-			froBallExtraMovement -= froBallMovementDecay; // Minus by decay amount
-		else if (froBallExtraMovement < 0)
-			froBallExtraMovement += froBallMovementDecay; // Otherwise if it's negative add by decay amount
+		// Step toward zero by decay amount from either side, stopping at zero
+		froBallExtraMovement = Mathf.MoveTowards(froBallExtraMovement, 0, froBallMovementDecay);
 		
 		// Left and right border
 		if (playerName == "KeeperBall")

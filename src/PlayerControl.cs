@@ -537,11 +537,7 @@ public class PlayerControl : MonoBehaviour
 				// on. The decay is per frame, so glide length depends on frame rate.
 				transform.Translate(new Vector3(froBallExtraMovement,0,0) * Time.deltaTime);
 				
-				if(froBallExtraMovement < 0)
-					froBallExtraMovement = (froBallExtraMovement + froBallMovementDecay);
-				
-				else if(froBallExtraMovement > 0)
-					froBallExtraMovement = (froBallExtraMovement - froBallMovementDecay);
+				froBallExtraMovement = Mathf.MoveTowards(froBallExtraMovement, 0, froBallMovementDecay);
 			}
 			
 			else if(Input.GetAxis (leftInput) == 0 && Input.GetAxis (rightInput) == 0 && playerName == "RoboBall")

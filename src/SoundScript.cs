@@ -21,7 +21,7 @@ public class SoundScript : MonoBehaviour {
 		music = GetComponent<AudioSource>();
 		// A stored value of 0 removes the AudioSource, and every method below checks musicOff
 		// first so it never touches the destroyed component.
-		if(PlayerPrefs.GetInt("SoundEffects") == 0){
+		if(PlayerPrefs.GetInt("SoundEffects", 1) == 0){
 			Destroy(music);
 			musicOff = true;
 		}

@@ -190,12 +190,15 @@ public class MainMenuTests
 	[Fact]
 	public void OptionsToggleAndSaveTiltMusicAndSoundEffects()
 	{
-		Game.Run("wait 1; send Canvas SetOptions; wait 1; send Canvas ToggleTiltControls; send Canvas ToggleMusic; send Canvas ToggleSound; frames 1", Started);
+		Game.Run("wait 1; send Canvas SetOptions; wait 1", Started);
+		Assert.Equal("ButtonSelect", Game.Find<AudioSource>("Canvas").clip.name);
+		Game.More("send Canvas ToggleTiltControls; send Canvas ToggleMusic; send Canvas ToggleSound; frames 1");
 		Assert.Equal(7f, Menu.state);
 		Assert.True(Menu.tiltControlsToggle.gameObject.activeSelf);
 		Assert.True(Game.Find<AudioSource>("Music/MusicSource1").mute);
 		Assert.Null(Game.Find<AudioSource>("Canvas"));
 		Game.Again("wait 1");
+		Assert.Null(Game.Find<AudioSource>("Canvas"));
 		Assert.Equal(new[] { 1, 0, 0 }, new[] { PlayerPrefs.GetInt("TiltControls"), PlayerPrefs.GetInt("Sound"), PlayerPrefs.GetInt("SoundEffects") });
 		Assert.False(Menu.tiltControlsToggle.isOn && Menu.soundToggle.isOn);
 

@@ -165,6 +165,24 @@ public class PlayerTests
 		Game.Match(1, "FroBall", "KeeperBall", "IceZone");
 		Game.More("hold \"Player 1 Left\" 1; wait 0.2; hold \"Player 1 Left\" 0; wait 0.4");
 		Assert.Equal(2.5f + 0.02f * 21, X("Player 1"), 2);
+		Game.More("wait 1");
+		float stopped = X("Player 1");
+		Game.More("wait 3");
+		Assert.Equal(stopped, X("Player 1"));
+
+		// The computer's FroBall glides after chasing a ball held past its edge, and stops too.
+		Game.Match(1, "KeeperBall", "FroBall", "FieldZone");
+		Game.More("wait 1.6");
+		GameObject ball = Game.Balls.Single();
+		ball.GetComponent<Rigidbody>().velocity = Vector3.zero;
+		ball.transform.position = new Vector3(6, 0.5f, -8);
+		Trigger("Player 2/AITriggerMedium", ball);
+		Game.More("wait 1");
+		Assert.Equal(1.9f, AI.froBallExtraMovement, 3);
+		Game.More("collide \"Player 2/AICharacterCollider\" \"" + ball.name + "\"; wait 1");
+		stopped = X("Player 2");
+		Game.More("wait 3");
+		Assert.Equal(stopped, X("Player 2"));
 
 		Game.Match(1, "RoboBall", "KeeperBall", "RobotZone");
 		Transform robo = Program.Find("Player 1/RoboBall(Clone)").transform;
