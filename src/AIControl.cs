@@ -87,9 +87,10 @@ public class AIControl : MonoBehaviour
 		if(GameObject.Find("GameSystem") != null)
 			matchSettings = (MatchSettings) GameObject.Find("GameSystem").GetComponent(typeof(MatchSettings));
 		
-		// The computer always plays the second slot's character, so every later name check uses
-		// this value.
-		playerName = matchSettings.player2SelectedCharacter;
+		// The computer always plays the second slot's character, or the inspector playerName
+		// without GameSystem, so every later name check uses this value.
+		if(matchSettings != null)
+			playerName = matchSettings.player2SelectedCharacter;
 		
 		// Set player movement speed, based on character
 		if (playerName == "KeeperBall") 
@@ -120,12 +121,12 @@ public class AIControl : MonoBehaviour
 		}
 			
 		// Difficulty scales the base speed, so a FroBall at 12.5 moves at 6.25 on Easy, 18.75 on
-		// Hard and 3.125 on SuperEasy; any other value keeps the base speed.
-		if (matchSettings.aiDifficulty == "Easy")
+		// Hard and 3.125 on SuperEasy; any other value, or no GameSystem, keeps the base speed.
+		if (matchSettings != null && matchSettings.aiDifficulty == "Easy")
 			playerSpeed *= 0.5f;
-		else if (matchSettings.aiDifficulty == "Hard")
+		else if (matchSettings != null && matchSettings.aiDifficulty == "Hard")
 			playerSpeed *= 1.5f;
-		else if (matchSettings.aiDifficulty == "SuperEasy")
+		else if (matchSettings != null && matchSettings.aiDifficulty == "SuperEasy")
 			playerSpeed *= 0.25f;
 		
 		// Face, color and normal animations, is above the character, seems to only work above other objects, applied to player's sprite sheet GameObjects
@@ -185,9 +186,9 @@ public class AIControl : MonoBehaviour
 				
 				ran = Random.Range(0, 100);
 				
-				if (ran <= 25 && matchSettings.aiDifficulty == "Easy")
+				if (ran <= 25 && matchSettings != null && matchSettings.aiDifficulty == "Easy")
 					UseEnergySurge();
-				else if (ran <= 10 && matchSettings.aiDifficulty == "Medium")
+				else if (ran <= 10 && matchSettings != null && matchSettings.aiDifficulty == "Medium")
 					UseEnergySurge();
 			}
 		}

@@ -15,6 +15,12 @@ public class Crystal : MonoBehaviour {
 	/// Random.Range excludes the maximum.
 	/// </summary>
 	public void Start () {
+		// Start runs again in the editor (scene opened, scripts reloaded, play mode entered), so the
+		// crystal spawned before is replaced as ChangeCrystals does.
+		Transform oldCrystal = transform.Find("Crystal(Clone)");
+		if (oldCrystal != null)
+			DestroyImmediate (oldCrystal.gameObject);
+
 		Vector3 y = transform.rotation.eulerAngles;
 		y.y = Random.Range (0,360);
 		y.x = Random.Range (-30,30);
@@ -22,9 +28,11 @@ public class Crystal : MonoBehaviour {
 		transform.rotation = Quaternion.Euler (y);
 
 		// The spawned crystal gets its parent's new rotation, then inherits the parent's scale
-		// once it is parented.
+		// once it is parented: its own scale is set back to the prefab's, since parenting keeps
+		// the world scale and would divide out the parent's earlier random scale.
 		GameObject spawnCrystal = (GameObject)Instantiate (crystal, gameObject.transform.position, gameObject.transform.rotation);
 		spawnCrystal.transform.parent = gameObject.transform;
+		spawnCrystal.transform.localScale = crystal.transform.localScale;
 
 		// Scale is applied to the parent, uniformly between 0.75 and 1.25.
 		float spawnCrystalScale = Random.Range (0.75f,1.25f);
@@ -49,6 +57,7 @@ public class Crystal : MonoBehaviour {
 
 		GameObject spawnCrystal = (GameObject)Instantiate (crystal, gameObject.transform.position, gameObject.transform.rotation);
 		spawnCrystal.transform.parent = gameObject.transform;
+		spawnCrystal.transform.localScale = crystal.transform.localScale;
 
 		float spawnCrystalScale = Random.Range (0.75f,1.25f);
 		gameObject.transform.localScale = new Vector3(spawnCrystalScale, spawnCrystalScale, spawnCrystalScale);

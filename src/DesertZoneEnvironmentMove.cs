@@ -44,6 +44,9 @@ public class DesertZoneEnvironmentMove : MonoBehaviour
 		float targetZ = default(float);
 		float targetX = default(float);
 		GameObject newComet = null;
+		// The sky is red while the comets fall; the skybox is a shared material, so its tint is
+		// put back afterwards.
+		Color tint = RenderSettings.skybox.GetColor("_Tint");
 		RenderSettings.skybox.SetColor("_Tint", Color.red);
 		for (int i = 0; i < 3; i++)
 		{
@@ -74,6 +77,7 @@ public class DesertZoneEnvironmentMove : MonoBehaviour
 			yield return new WaitForSeconds(1f);
 		}
 		yield return new WaitForSeconds(1f);
+		RenderSettings.skybox.SetColor("_Tint", tint);
 		// Destroying this object also ends the Shake coroutine.
 		UnityEngine.Object.Destroy(gameObject);
 	}

@@ -67,6 +67,9 @@ public class FanScript : MonoBehaviour {
 		sound.PlayInstantly(fanStart, 0.5f);
 		//wait till sound is done
 		yield return new WaitForSeconds(fanStart.length);
+		//a fan turned off meanwhile keeps its stop sound
+		if(state != 1)
+			yield break;
 		//play sustain sound again and make it loop
 		sound.ChangeLoop(true);
 		sound.PlayInstantly(fanSustain, 0.25f);

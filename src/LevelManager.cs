@@ -468,16 +468,16 @@ public class LevelManager : MonoBehaviour
 		    {
 			    Canvas newMilestone = null;
 			    
-			    // Opponent milestones read matchSettings, so a single-player win only reaches this
-			    // block when GameSystem exists; without it matchSettings is null.
-			    if(arena == "IceZone" && matchSettings.player2SelectedCharacter == "FroBall" && PlayerPrefs.GetInt("FroBallMilestone") == 0)
+			    // Opponent milestones read matchSettings, so without GameSystem only the
+			    // twice-as-many milestone below can unlock.
+			    if(arena == "IceZone" && matchSettings != null && matchSettings.player2SelectedCharacter == "FroBall" && PlayerPrefs.GetInt("FroBallMilestone") == 0)
 			    {
 				    newMilestone = Instantiate(milestoneCanvas) as Canvas;
 				    ((Milestone)newMilestone.GetComponent(typeof(Milestone))).MilestoneUnlocked(1);
 				    PlayerPrefs.SetInt("FroBallMilestone", 1);
 				    PlayerPrefs.Save();
 			    }
-			    else if(arena == "DesertZone" && matchSettings.player2SelectedCharacter == "SolarBall" && PlayerPrefs.GetInt("SolarBallMilestone") == 0)
+			    else if(arena == "DesertZone" && matchSettings != null && matchSettings.player2SelectedCharacter == "SolarBall" && PlayerPrefs.GetInt("SolarBallMilestone") == 0)
 			    {
 				    newMilestone = Instantiate(milestoneCanvas) as Canvas;
 				    ((Milestone)newMilestone.GetComponent(typeof(Milestone))).MilestoneUnlocked(2);
@@ -485,7 +485,7 @@ public class LevelManager : MonoBehaviour
 				    PlayerPrefs.Save();
 				    
 			    }
-			    else if(arena == "RobotZone" && matchSettings.player2SelectedCharacter == "RoboBall" && PlayerPrefs.GetInt("RoboBallMilestone") == 0)
+			    else if(arena == "RobotZone" && matchSettings != null && matchSettings.player2SelectedCharacter == "RoboBall" && PlayerPrefs.GetInt("RoboBallMilestone") == 0)
 			    {
 				    newMilestone = Instantiate(milestoneCanvas) as Canvas;
 				    ((Milestone)newMilestone.GetComponent(typeof(Milestone))).MilestoneUnlocked(3);
@@ -554,8 +554,7 @@ public class LevelManager : MonoBehaviour
 			    
 			    StartCoroutine(musicSource1.MusicFadeOut());
 			    StartCoroutine(musicSource2.MusicFadeIn(playerWinsMusic, 1));
-			    // The cheer plays on player 1's crowd even though player 2 won.
-			    StartCoroutine(player1Crowd.WinCheer());
+			    StartCoroutine(player2Crowd.WinCheer());
 			    
 			    yield return new WaitForSeconds(playerWinsMusic.length);
 			    

@@ -182,7 +182,7 @@ public class MainMenuScript : MonoBehaviour
 	{
 		//back button clicked - calls the back button timer and then the function
 		bool mTmp = true;
-		if (Input.GetButton("Pause/Back")
+		if (Input.GetButtonDown("Pause/Back")
 			&& backButton.interactable == mTmp)
 			StartCoroutine(Back());
 	}

@@ -177,11 +177,12 @@ public class PlayerControl : MonoBehaviour
 			uiPlayer = true;
 		}
 		
-		// playerName is read from matchSettings, which must have been found above.
-		if(playerNumber == 1)
+		// playerName is read from matchSettings when it was found above; without GameSystem the
+		// inspector playerName stays.
+		if(playerNumber == 1 && matchSettings != null)
 			playerName = matchSettings.player1SelectedCharacter;
 		
-		else if(playerNumber == 2)
+		else if(playerNumber == 2 && matchSettings != null)
 			playerName = matchSettings.player2SelectedCharacter;
 		
 		// Only the UI player gets the energy meter object, so energyRend is set only when uiPlayer
@@ -277,7 +278,7 @@ public class PlayerControl : MonoBehaviour
 		bool wt = true;
 		
 		// Tilt Controls Overwrite and only works in Single
-		if(PlayerPrefs.GetInt("TiltControls") == 1 && matchSettings.playerAmount == 1)
+		if(PlayerPrefs.GetInt("TiltControls") == 1 && finalAmountOfPlayers == 1)
 		{	
 
 			movex = 0; 
@@ -350,7 +351,7 @@ public class PlayerControl : MonoBehaviour
 			
 			if(playerNumber == 1)
 			{
-				if(PlayerPrefs.GetInt("TiltControls") == 1 && matchSettings.playerAmount == 1)
+				if(PlayerPrefs.GetInt("TiltControls") == 1 && finalAmountOfPlayers == 1)
 				{
 					// Tilt speed scales with how far the device leans, capped at playerSpeed. For
 					// example, speed 10 and acceleration 0.3 give 6 per second, while 0.7 gives
@@ -462,7 +463,7 @@ public class PlayerControl : MonoBehaviour
 			
 			if(playerNumber == 1)
 			{
-				if(PlayerPrefs.GetInt("TiltControls") == 1 && matchSettings.playerAmount == 1)
+				if(PlayerPrefs.GetInt("TiltControls") == 1 && finalAmountOfPlayers == 1)
 				{
 					tiltSpeed = playerSpeed * (Input.acceleration.x * 2);
 					

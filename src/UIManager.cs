@@ -213,9 +213,8 @@ public class UIManager : MonoBehaviour
         for (int i = 0; i < gameOverButtons.Length; i++)
             gameOverButtons[i].interactable = false;
 
-        // This reads matchSettings without the GameSystem check used above, so it depends on
-        // MatchSettings having been found.
-        if (PlayerPrefs.GetInt("TiltControls") == 1 && matchSettings.playerAmount == 1)
+        // Tilt replaces the on-screen left and right buttons in a one-player match.
+        if (PlayerPrefs.GetInt("TiltControls") == 1 && finalAmountOfPlayers == 1)
         {
             for (int i = 0; i < leftAndRightButtons.Length; i++)
                 leftAndRightButtons[i].gameObject.SetActive(false);

@@ -180,11 +180,12 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void HoldingPauseBackStepsBackUntilTheMainMenu()
+	public void HoldingPauseBackStepsBackOnlyOnce()
 	{
 		Game.Run("wait 1; send Canvas SetPlayerAmount 1; wait 2; send Canvas SetPlayerCharacter KeeperBall; wait 1; hold Pause/Back 1; wait 2; hold Pause/Back 0; wait 1", Started);
-		Assert.Equal(1f, Menu.state);
+		Assert.Equal(2f, Menu.state);
 		Assert.Equal(1, Menu.playerSelect);
+		Assert.Null(Program.Find("Player1Empty/Menu Nino La Vida(Clone)"));
 	}
 
 	[Fact]

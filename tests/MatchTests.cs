@@ -101,6 +101,21 @@ public class MatchTests
 	}
 
 	[Fact]
+	public void AnArenaOpenedWithoutGameSystemSetsUpItsUiAndMeterFromTheInspector()
+	{
+		Game.Run("quit", Unlocked + " TiltControls=1");
+		Engine.Reset();
+		Engine.LoadScene("IceZone");
+		Game.Find<PlayerControl>("Player 1").playerName = "FroBall";
+		Game.More("wait 0.2");
+		UIManager ui = Game.Find<UIManager>("1PlayerUI(Clone)");
+		Assert.All(ui.leftAndRightButtons, b => Assert.False(b.gameObject.activeSelf));
+		Assert.False(ui.addedTimeMultiBall.activeSelf);
+		PlayerControl player = Game.Find<PlayerControl>("Player 1");
+		Assert.Same(player.froBallEnergyAmount, player.energyRend.material.mainTexture);
+	}
+
+	[Fact]
 	public void TheCountdownShowsItsTexturesInTurnBleepsAndItsEndServesTheFirstBall()
 	{
 		Countdown(1, "IceZone");
@@ -665,6 +680,10 @@ public class MatchTests
 		Assert.InRange(cluster.localScale.x, 0.75f, 1.25f);
 		Color crystal = cluster.Find("Crystal(Clone)").GetComponent<Renderer>().material.color;
 		Assert.True(crystal.r >= 0.5f && crystal.g >= 0.5f && crystal.b >= 0.5f);
+
+		// Start again, as the editor runs it on a reload: the crystal is replaced, not doubled.
+		Game.More("send CrystalCluster0 Start; frames 1");
+		Assert.Single(Enumerable.Range(0, cluster.childCount), i => cluster.GetChild(i).name == "Crystal(Clone)");
 	}
 
 	[Theory]

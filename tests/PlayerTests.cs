@@ -453,10 +453,10 @@ public class PlayerTests
 	}
 
 	[Theory]
-	[InlineData(1, 2, 0, "1PlayerUIPlayer1Wins", "Wins", 3, 4, 0.45f, "PlayerWins Cheering")]
-	[InlineData(1, 0, 2, "1PlayerUIPlayer2Wins", "Loses", 4, 3, 1.7f, "CompWins Booing")]
-	[InlineData(1, 1, 1, "1PlayerUIDraw", "Draws", 0, 0, 1f, "CompWins Booing")]
-	[InlineData(2, 0, 1, "2PlayerUIPlayer2Wins", "Loses", 4, 3, 1.7f, "PlayerWins Cheering")]
+	[InlineData(1, 2, 0, "1PlayerUIPlayer1Wins", "Wins", 3, 4, 0.45f, "PlayerWins Cheering -")]
+	[InlineData(1, 0, 2, "1PlayerUIPlayer2Wins", "Loses", 4, 3, 1.7f, "CompWins Booing -")]
+	[InlineData(1, 1, 1, "1PlayerUIDraw", "Draws", 0, 0, 1f, "CompWins Booing -")]
+	[InlineData(2, 0, 1, "2PlayerUIPlayer2Wins", "Loses", 4, 3, 1.7f, "PlayerWins - Cheering")]
 	public void TheResultShowsWithCrowdsFacesMusicAndItsStatistic(int players, int score1, int score2, string clip, string statistic, int crowd1, int crowd2, float eyes, string sounds)
 	{
 		Game.Match(players, "KeeperBall", "SolarBall", "FieldZone", 5);
@@ -466,7 +466,7 @@ public class PlayerTests
 		Assert.Equal(new[] { crowd1, crowd2 }, new[] { Game.Find<Crowd>("Player1Crowd/CrowdFigure0").state, Game.Find<Crowd>("Player2Crowd/CrowdFigure0").state });
 		Assert.Equal(eyes, P1.charEyesRend.material.mainTextureOffset.x);
 		Assert.Equal(eyes == 1 ? null : eyes < 1 ? "NinoLaVidaWin" : "NinoLaVidaLose", P1.charAnim.playing);
-		Assert.Equal(sounds, Game.Find<AudioSource>("Music/MusicSource2").clip.name + " " + Game.Find<AudioSource>("Player1Crowd").clip.name);
+		Assert.Equal(sounds, string.Join(" ", new[] { "Music/MusicSource2", "Player1Crowd", "Player2Crowd" }.Select(p => Game.Find<AudioSource>(p).clip?.name ?? "-")));
 		Game.More("wait 3.1");
 		Assert.Equal("GameOver", Game.Find<AudioSource>("Music/MusicSource1").clip.name);
 		Assert.Equal(new[] { "Wins", "Loses", "Draws" }.Select(s => s == statistic ? 1 : 0), new[] { "Wins", "Loses", "Draws" }.Select(PlayerPrefs.GetInt));
