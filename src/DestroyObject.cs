@@ -8,8 +8,7 @@ public class DestroyObject : MonoBehaviour {
 	public float time;
 
 	public virtual void Start() {
-		bool startDtrue = true;
-		if (startDestroy == startDtrue) {
+		if (startDestroy == true) {
 			// Only runs when startDestroy is set; otherwise the object stays until removed
 			// elsewhere.
 			StartCoroutine(Destroy(time));

@@ -354,7 +354,6 @@ public class LevelManager : MonoBehaviour
     // Update is called once per frame
     public void  Update()
     {
-	    bool x = true;
 	    switch(state)
 	    {
 		    case 0:
@@ -428,7 +427,7 @@ public class LevelManager : MonoBehaviour
 				
 				// Waiting for multiBallDeployFinished stops the match ending in the gap between
 				// half-second spawns, when ballCount can briefly fall to zero.
-				if(ballCount == 0 && multiBallDeployFinished == x)
+				if(ballCount == 0 && multiBallDeployFinished == true)
 				{
 					state = 3;
 				}
@@ -913,21 +912,19 @@ public class LevelManager : MonoBehaviour
     /// </summary>
     public void  BallScored(int player, string ballType)
     {
-	    bool x = true;
-	    
 	    // Decreased for every call, even when the name matches no branch; each ball must report
 	    // only once or ballCount goes negative and the zero checks in Update never match.
 	    ballCount--; //decrease current ball total
 
 		// While the opponent's neutraliser is active, a scorer gets a flat 1 point and none of the
 		// ball's effects. The flags are never cleared in this class.
-		if(player == 1 && player2NeutraliserInPlay == x)
+		if(player == 1 && player2NeutraliserInPlay == true)
 		{
 			player1Score = player1Score + 1;
 			PlayerPrefs.SetInt("GoalsScored", PlayerPrefs.GetInt("GoalsScored") + 1);
 			PlayerPrefs.Save();
 		}
-		else if(player == 2 && player1NeutraliserInPlay == x)
+		else if(player == 2 && player1NeutraliserInPlay == true)
 		{
 			player2Score = player2Score + 1;
 			PlayerPrefs.SetInt("GoalsConceded", PlayerPrefs.GetInt("GoalsConceded") + 1);

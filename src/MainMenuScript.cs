@@ -181,9 +181,8 @@ public class MainMenuScript : MonoBehaviour
 	public virtual void Update()
 	{
 		//back button clicked - calls the back button timer and then the function
-		bool mTmp = true;
 		if (Input.GetButtonDown("Pause/Back")
-			&& backButton.interactable == mTmp)
+			&& backButton.interactable == true)
 			StartCoroutine(Back());
 	}
 	

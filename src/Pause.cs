@@ -12,8 +12,7 @@ public class Pause : MonoBehaviour
 
     public virtual void Update()
     {
-        bool b = Input.GetButtonDown("Pause/Back");
-        if (b == true)
+        if (Input.GetButtonDown("Pause/Back"))
         {
             this.Resume();
         }

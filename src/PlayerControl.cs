@@ -124,8 +124,6 @@ public class PlayerControl : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator Start()
 	{
-		bool wt = true;
-		
 		// Waits a moment so the GameSystem object and the "(Clone)" UI objects exist before they
 		// are found by name.
 		yield return new WaitForSeconds(0.1f);
@@ -187,7 +185,7 @@ public class PlayerControl : MonoBehaviour
 		
 		// Only the UI player gets the energy meter object, so energyRend is set only when uiPlayer
 		// is true.
-		if(uiPlayer == wt)
+		if(uiPlayer == true)
 		{
 			newEnergyAmount = (GameObject)Instantiate(energyAmount, new Vector3(0,0,this.gameObject.transform.position.z + 1.2f), this.gameObject.transform.rotation);
 			energyRend = newEnergyAmount.GetComponent<Renderer>();
@@ -275,8 +273,6 @@ public class PlayerControl : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		bool wt = true;
-		
 		// Tilt Controls Overwrite and only works in Single
 		if(PlayerPrefs.GetInt("TiltControls") == 1 && finalAmountOfPlayers == 1)
 		{	
@@ -311,7 +307,7 @@ public class PlayerControl : MonoBehaviour
 		
 		// Frozen blocks both key and held-button movement. The first frame of movement starts the
 		// clip once, and movingSound stops it restarting each frame.
-		if(Input.GetAxis (leftInput) != 0 && frozen == false || keepMovingLeft == wt && frozen == false)
+		if(Input.GetAxis (leftInput) != 0 && frozen == false || keepMovingLeft == true && frozen == false)
 		{
 			if(playerName == "KeeperBall")
 			{
@@ -372,7 +368,7 @@ public class PlayerControl : MonoBehaviour
 				
 				if(playerName == "KeeperBall")
 				{
-					if(keeperBallSpecialMoveInPlay == wt)
+					if(keeperBallSpecialMoveInPlay == true)
 						((KeeperBallSpecialMoveRotate)newSpecialMove.GetComponent(typeof(KeeperBallSpecialMoveRotate))).RotateLeft();
 					
 					// Rolling is shown by turning mesh, eyes and mouth together by 500 degrees per
@@ -403,7 +399,7 @@ public class PlayerControl : MonoBehaviour
 				
 				if(playerName == "KeeperBall")
 				{
-					if(keeperBallSpecialMoveInPlay == wt)
+					if(keeperBallSpecialMoveInPlay == true)
 						((KeeperBallSpecialMoveRotate)newSpecialMove.GetComponent(typeof(KeeperBallSpecialMoveRotate))).RotateLeft();
 					
 					playerCharacter.transform.Rotate(-500 * Time.deltaTime,0,0);
@@ -423,7 +419,7 @@ public class PlayerControl : MonoBehaviour
 			}
 		}
 
-		if(Input.GetAxis (rightInput) != 0 && frozen == false || keepMovingRight == wt && frozen == false)
+		if(Input.GetAxis (rightInput) != 0 && frozen == false || keepMovingRight == true && frozen == false)
 		{
 			if(playerName == "KeeperBall")
 			{
@@ -479,7 +475,7 @@ public class PlayerControl : MonoBehaviour
 				
 				if(playerName == "KeeperBall")
 				{
-					if(keeperBallSpecialMoveInPlay == wt)
+					if(keeperBallSpecialMoveInPlay == true)
 						((KeeperBallSpecialMoveRotate)newSpecialMove.GetComponent(typeof(KeeperBallSpecialMoveRotate))).RotateRight();
 					
 					playerCharacter.transform.Rotate(500 * Time.deltaTime,0,0);
@@ -504,7 +500,7 @@ public class PlayerControl : MonoBehaviour
 				
 				if(playerName == "KeeperBall")
 				{
-					if(keeperBallSpecialMoveInPlay == wt)
+					if(keeperBallSpecialMoveInPlay == true)
 						((KeeperBallSpecialMoveRotate)newSpecialMove.GetComponent(typeof(KeeperBallSpecialMoveRotate))).RotateRight();
 					
 					playerCharacter.transform.Rotate(500 * Time.deltaTime,0,0);
@@ -695,7 +691,7 @@ public class PlayerControl : MonoBehaviour
 		
 		// While FroBall's move runs, the ball is kept to one side of centre, on the opposite side
 		// from where the effect was spawned.
-		if(playerName == "FroBall" && froBallSpecialMoveInPlay == wt && froBallSpecialMoveDirection == "Left")
+		if(playerName == "FroBall" && froBallSpecialMoveInPlay == true && froBallSpecialMoveDirection == "Left")
 		{
 			if(transform.position.x > 0.9f)
 			{
@@ -706,7 +702,7 @@ public class PlayerControl : MonoBehaviour
 			}
 		}
 		
-		if(playerName == "FroBall" && froBallSpecialMoveInPlay == wt && froBallSpecialMoveDirection == "Right")
+		if(playerName == "FroBall" && froBallSpecialMoveInPlay == true && froBallSpecialMoveDirection == "Right")
 		{
 			if(transform.position.x < -0.9f)
 			{
@@ -719,7 +715,7 @@ public class PlayerControl : MonoBehaviour
 		
 		// KeeperBall and RoboBall are held within ±3 while their moves run, which is tighter than
 		// their normal edges.
-		if(playerName == "KeeperBall" && keeperBallSpecialMoveInPlay == wt)
+		if(playerName == "KeeperBall" && keeperBallSpecialMoveInPlay == true)
 		{
 			if(transform.position.x > 3)
 			{
@@ -730,7 +726,7 @@ public class PlayerControl : MonoBehaviour
 			}
 		}
 		
-		if(playerName == "KeeperBall" && keeperBallSpecialMoveInPlay == wt)
+		if(playerName == "KeeperBall" && keeperBallSpecialMoveInPlay == true)
 		{
 			if(transform.position.x < -3)
 			{
@@ -741,7 +737,7 @@ public class PlayerControl : MonoBehaviour
 			}
 		}
 
-		if(playerName == "RoboBall" && roboBallSpecialMoveInPlay == wt)
+		if(playerName == "RoboBall" && roboBallSpecialMoveInPlay == true)
 		{
 			if(transform.position.x > 3)
 			{
@@ -752,7 +748,7 @@ public class PlayerControl : MonoBehaviour
 			}
 		}
 		
-		if(playerName == "RoboBall" && roboBallSpecialMoveInPlay == wt)
+		if(playerName == "RoboBall" && roboBallSpecialMoveInPlay == true)
 		{
 			if(transform.position.x < -3)
 			{
@@ -784,9 +780,7 @@ public class PlayerControl : MonoBehaviour
 	/// </summary>
 	public virtual void IncreaseEnergySurge ()
 	{
-		bool wt = true;
-		
-		if(energySurgeAmount == 0 && uiPlayer == wt)
+		if(energySurgeAmount == 0 && uiPlayer == true)
 		{
 			uiManager.EnableEnergySurgeButton(playerNumber - 1);
 		}
@@ -795,18 +789,18 @@ public class PlayerControl : MonoBehaviour
 		{
 			energySurgeAmount ++;
 			
-			if(energySurgeAmount == 1 && uiPlayer == wt)
+			if(energySurgeAmount == 1 && uiPlayer == true)
 			{
 				// Meter frames: level 1 is (0.5, 0.5), level 2 is (1, 1), and level 3 is (0.5, 1).
 				energyRend.material.SetTextureOffset("_MainTex", new Vector2(0.5f,0.5f));
 			}
 
-			else if(energySurgeAmount == 2 && uiPlayer == wt)
+			else if(energySurgeAmount == 2 && uiPlayer == true)
 			{
 				energyRend.material.SetTextureOffset("_MainTex", new Vector2(1,1));
 			}
 
-			else if(energySurgeAmount == 3 && uiPlayer == wt)
+			else if(energySurgeAmount == 3 && uiPlayer == true)
 			{
 				energyRend.material.SetTextureOffset("_MainTex", new Vector2(0.5f,1));
 				
@@ -821,9 +815,7 @@ public class PlayerControl : MonoBehaviour
 	/// </summary>
 	public virtual void UseEnergySurge()
 	{
-		bool wt = true;
-		
-		if(energySurgeAmount == 3 && uiPlayer == wt)
+		if(energySurgeAmount == 3 && uiPlayer == true)
 		{
 			uiManager.DisableSpecialMoveButton(playerNumber - 1);
 		}
@@ -832,19 +824,19 @@ public class PlayerControl : MonoBehaviour
 		{
 			energySurgeAmount --;
 
-			if(energySurgeAmount == 0 && uiPlayer == wt)
+			if(energySurgeAmount == 0 && uiPlayer == true)
 			{
 				energyRend.material.SetTextureOffset("_MainTex", new Vector2(0,0.5f));
 				
 				uiManager.DisableEnergySurgeButton(playerNumber - 1);
 			}
 
-			else if(energySurgeAmount == 1 && uiPlayer == wt)
+			else if(energySurgeAmount == 1 && uiPlayer == true)
 			{
 				energyRend.material.SetTextureOffset("_MainTex", new Vector2(0.5f,0.5f));
 			}
 
-			else if(energySurgeAmount == 2 && uiPlayer == wt)
+			else if(energySurgeAmount == 2 && uiPlayer == true)
 			{
 				energyRend.material.SetTextureOffset("_MainTex", new Vector2(1,1));
 			}
@@ -897,13 +889,11 @@ public class PlayerControl : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator SpecialMove(string name)
 	{
-		bool wt = true;
-		
 		StartCoroutine(Happy ());
 		
 		energySurgeAmount = 0;
 		
-		if(uiPlayer == wt)
+		if(uiPlayer == true)
 		{
 			uiManager.DisableEnergySurgeButton(playerNumber - 1);		
 			uiManager.DisableSpecialMoveButton(playerNumber - 1);
