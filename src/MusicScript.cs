@@ -145,7 +145,7 @@ public class MusicScript : MonoBehaviour
             // the loop unentered.
             while (this.music.pitch < targetPitch - 0.01f)
             {
-                this.music.pitch = Mathf.Lerp(this.music.pitch, targetPitch, this.musicPitchRate * Time.deltaTime); ;
+                this.music.pitch = Mathf.Lerp(this.music.pitch, targetPitch, this.musicPitchRate * Time.deltaTime);
                 yield return 0;
             }
             this.music.pitch = targetPitch;
@@ -169,7 +169,7 @@ public class MusicScript : MonoBehaviour
             {
                 while (this.music.pitch > incrementAmount + 0.01f)
                 {
-                    this.music.pitch = Mathf.Lerp(this.music.pitch, incrementAmount, this.musicPitchRate * Time.deltaTime); ;
+                    this.music.pitch = Mathf.Lerp(this.music.pitch, incrementAmount, this.musicPitchRate * Time.deltaTime);
                     yield return 0;
                 }
                 this.music.pitch = incrementAmount;

@@ -26,7 +26,6 @@ public class Pause : MonoBehaviour
         Time.timeScale = 1;
         Application.LoadLevel("MainMenu");
         AudioListener.pause = false;
-        return;
     }
 
     public virtual void Resume()
@@ -34,7 +33,6 @@ public class Pause : MonoBehaviour
         this.sound.PlayInstantly(this.buttonSelect, 0.75f);
         base.GetComponent<Animator>().Play("PauseMenuOutro");
         AudioListener.pause = false;
-        return;
     }
 
     /// <summary>
@@ -44,7 +42,6 @@ public class Pause : MonoBehaviour
     {
         Time.timeScale = 1;
         UnityEngine.Object.Destroy(base.gameObject);
-        return;
     }
 
     internal GameObject mainCamera;
