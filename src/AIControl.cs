@@ -332,7 +332,7 @@ public class AIControl : MonoBehaviour
 			energySurgeAmount--; // Energy surge amount will be removed by 1
 			
 			GameObject newEnergySurge = null; // Creates new object for the Energy Surge
-			newEnergySurge = (GameObject) Instantiate(energySurge, gameObject.transform.position, gameObject.transform.rotation); // Instatiates the object
+			newEnergySurge = Instantiate(energySurge, gameObject.transform.position, gameObject.transform.rotation); // Instatiates the object
 			newEnergySurge.transform.parent = gameObject.transform; // It's child is the current object the user is using e.g Player 1
 			
 			Vector3 surgePosition = newEnergySurge.transform.position;
@@ -357,11 +357,11 @@ public class AIControl : MonoBehaviour
 			// Check which side of the pitch the player is on
 			if (gameObject.transform.position.x >= 0)
 			{
-				newSpecialMove = (GameObject) Instantiate(froBallSpecialMove, new Vector3(4, 1, -8), gameObject.transform.rotation); // Create a new object inside a specific place in the pitch
+				newSpecialMove = Instantiate(froBallSpecialMove, new Vector3(4, 1, -8), gameObject.transform.rotation); // Create a new object inside a specific place in the pitch
 				froBallSpecialMoveDirection = "Left";
 			} else if (gameObject.transform.position.x < 0)
 			{
-				newSpecialMove = (GameObject) Instantiate(froBallSpecialMove, new Vector3(-1.95f, 1, -8), gameObject.transform.rotation); // Create a new object inside a specific place in the pitch
+				newSpecialMove = Instantiate(froBallSpecialMove, new Vector3(-1.95f, 1, -8), gameObject.transform.rotation); // Create a new object inside a specific place in the pitch
 				froBallSpecialMoveDirection = "Right";
 			}
 			
@@ -374,7 +374,7 @@ public class AIControl : MonoBehaviour
 		if (name == "RoboBall") { // Name of the character is Roboball
 			roboBallSpecialMoveInPlay = true;
 			
-			newSpecialMove = (GameObject) Instantiate(roboBallSpecialMove, gameObject.transform.position, Quaternion.Euler(new Vector3(0, -90, 0))); // Create a new object inside a specific place in the pitch
+			newSpecialMove = Instantiate(roboBallSpecialMove, gameObject.transform.position, Quaternion.Euler(new Vector3(0, -90, 0))); // Create a new object inside a specific place in the pitch
 			newSpecialMove.transform.parent = gameObject.transform; // Child of current player
 			
 			// Freezes the opponent for the 7.5 seconds of RoboBall's move; the flag is only
@@ -390,7 +390,7 @@ public class AIControl : MonoBehaviour
 		// SOLARBALL
 		else if (name == "SolarBall") { // Name of the character is Solarball
 			solarBallSpecialMoveInPlay = true; // Let other players know this special move is being used
-			newSpecialMove = (GameObject) Instantiate(solarBallSpecialMove, playerCharacter.transform.position, playerCharacter.transform.rotation); // Create a new object inside a specific place in the pitch
+			newSpecialMove = Instantiate(solarBallSpecialMove, playerCharacter.transform.position, playerCharacter.transform.rotation); // Create a new object inside a specific place in the pitch
 			
 			yield return new WaitForSeconds(10); // Stops script for 10 seconds
 			
@@ -400,7 +400,7 @@ public class AIControl : MonoBehaviour
 		// KEEPERBALL
 		else if (name == "KeeperBall") { // Name of the character is Keeper Ball
 			keeperBallSpecialMoveInPlay = true;
-			newSpecialMove = (GameObject) Instantiate(keeperBallSpecialMove, gameObject.transform.position, gameObject.transform.rotation); // Create a new object inside a specific place in the pitch
+			newSpecialMove = Instantiate(keeperBallSpecialMove, gameObject.transform.position, gameObject.transform.rotation); // Create a new object inside a specific place in the pitch
 			newSpecialMove.transform.parent = gameObject.transform;
 			
 			yield return new WaitForSeconds(10); // Stops script for 10 seconds

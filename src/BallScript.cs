@@ -111,20 +111,20 @@ public class BallScript : MonoBehaviour {
 			// Balls leaving the arena or hitting a zapper lower the level's ball count before
 			// being destroyed. Goals call BallScored instead.
 			levelManager.ballCount = levelManager.ballCount - 1;
-			particles = (ParticleSystem)Instantiate (smoke, gameObject.transform.position, gameObject.transform.rotation);
+			particles = Instantiate (smoke, gameObject.transform.position, gameObject.transform.rotation);
 			Destroy(gameObject);
 		}
 
 		else if (col.gameObject.name == "ColSouth") {
 			// Hitting the south wall scores for player 1, and the north wall for player 2.
 			levelManager.BallScored (1, this.gameObject.name);
-			particles = (ParticleSystem)Instantiate (smoke, new Vector3 (gameObject.transform.position.x, gameObject.transform.position.y + 0.25f, gameObject.transform.position.z), gameObject.transform.rotation);
+			particles = Instantiate (smoke, new Vector3 (gameObject.transform.position.x, gameObject.transform.position.y + 0.25f, gameObject.transform.position.z), gameObject.transform.rotation);
 			Destroy(gameObject);
 		}
 
 		else if (col.gameObject.name == "ColNorth") {
 			levelManager.BallScored (2, this.gameObject.name);
-			particles = (ParticleSystem)Instantiate (smoke, new Vector3 (gameObject.transform.position.x, gameObject.transform.position.y + 0.25f, gameObject.transform.position.z), gameObject.transform.rotation);
+			particles = Instantiate (smoke, new Vector3 (gameObject.transform.position.x, gameObject.transform.position.y + 0.25f, gameObject.transform.position.z), gameObject.transform.rotation);
 			Destroy(gameObject);
 		}
 
@@ -162,23 +162,23 @@ public class BallScript : MonoBehaviour {
 
 		else if (col.gameObject.tag == "Zapper") {
 			levelManager.ballCount = levelManager.ballCount - 1;
-			particles = (ParticleSystem)Instantiate (smoke, gameObject.transform.position, gameObject.transform.rotation);
+			particles = Instantiate (smoke, gameObject.transform.position, gameObject.transform.rotation);
 			Destroy(gameObject);
 		}
 
 		else if (col.gameObject.tag == "Environment" && constantVelocity >= maxSpeed / 2) {
 			
 			if (levelManager.arena == "FieldZone") {
-				doneParticles = (ParticleSystem)Instantiate (fieldZoneContactParticles, col.contacts[0].point, Quaternion.LookRotation (col.contacts[0].normal));
+				doneParticles = Instantiate (fieldZoneContactParticles, col.contacts[0].point, Quaternion.LookRotation (col.contacts[0].normal));
 				sound.PlayInstantly (fieldZoneKnock, 1.25f);
 			} else if (levelManager.arena == "IceZone") {
-				doneParticles = (ParticleSystem)Instantiate (iceZoneContactParticles, col.contacts[0].point, Quaternion.LookRotation (col.contacts[0].normal));
+				doneParticles = Instantiate (iceZoneContactParticles, col.contacts[0].point, Quaternion.LookRotation (col.contacts[0].normal));
 				sound.PlayInstantly (iceZoneKnock, 0.55f);
 			} else if (levelManager.arena == "DesertZone") {
-				doneParticles = (ParticleSystem)Instantiate (desertZoneContactParticles, col.contacts[0].point, Quaternion.LookRotation (col.contacts[0].normal));
+				doneParticles = Instantiate (desertZoneContactParticles, col.contacts[0].point, Quaternion.LookRotation (col.contacts[0].normal));
 				sound.PlayInstantly (desertZoneKnock, 0.2f);
 			} else if (levelManager.arena == "RobotZone") {
-				doneParticles = (ParticleSystem)Instantiate (robotZoneContactParticles, col.contacts[0].point, Quaternion.LookRotation (col.contacts[0].normal));
+				doneParticles = Instantiate (robotZoneContactParticles, col.contacts[0].point, Quaternion.LookRotation (col.contacts[0].normal));
 				sound.PlayInstantly (robotZoneKnock, 0.2f);
 			}
 

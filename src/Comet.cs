@@ -13,7 +13,7 @@ public class Comet : MonoBehaviour
 		if (col.gameObject.tag == "Ground") 
 		{
 			GameObject effect = null;
-			effect = (GameObject) Instantiate(energySurge, new Vector3(gameObject.transform.position.x, 0, gameObject.transform.position.z), gameObject.transform.rotation);
+			effect = Instantiate(energySurge, new Vector3(gameObject.transform.position.x, 0, gameObject.transform.position.z), gameObject.transform.rotation);
 			
 			Destroy(gameObject);
 		}

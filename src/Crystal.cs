@@ -30,7 +30,7 @@ public class Crystal : MonoBehaviour {
 		// The spawned crystal gets its parent's new rotation, then inherits the parent's scale
 		// once it is parented: its own scale is set back to the prefab's, since parenting keeps
 		// the world scale and would divide out the parent's earlier random scale.
-		GameObject spawnCrystal = (GameObject)Instantiate (crystal, gameObject.transform.position, gameObject.transform.rotation);
+		GameObject spawnCrystal = Instantiate (crystal, gameObject.transform.position, gameObject.transform.rotation);
 		spawnCrystal.transform.parent = gameObject.transform;
 		spawnCrystal.transform.localScale = crystal.transform.localScale;
 
@@ -55,7 +55,7 @@ public class Crystal : MonoBehaviour {
 		y.z = Random.Range (-30,30);
 		transform.rotation = Quaternion.Euler (y);
 
-		GameObject spawnCrystal = (GameObject)Instantiate (crystal, gameObject.transform.position, gameObject.transform.rotation);
+		GameObject spawnCrystal = Instantiate (crystal, gameObject.transform.position, gameObject.transform.rotation);
 		spawnCrystal.transform.parent = gameObject.transform;
 		spawnCrystal.transform.localScale = crystal.transform.localScale;
 

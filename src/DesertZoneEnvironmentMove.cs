@@ -73,7 +73,7 @@ public class DesertZoneEnvironmentMove : MonoBehaviour
 			localRotation3.eulerAngles = eulerAngles3;
 			transform.localRotation = localRotation3;
 			// The comet uses the same random angles just written to this object's rotation.
-			newComet = (GameObject)UnityEngine.Object.Instantiate(comet, new Vector3(targetX, 15f, targetZ), Quaternion.Euler(new Vector3(randomRotX, randomRotY, randomRotZ)));
+			newComet = UnityEngine.Object.Instantiate(comet, new Vector3(targetX, 15f, targetZ), Quaternion.Euler(new Vector3(randomRotX, randomRotY, randomRotZ)));
 			yield return new WaitForSeconds(1f);
 		}
 		yield return new WaitForSeconds(1f);

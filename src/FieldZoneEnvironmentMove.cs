@@ -124,11 +124,11 @@ public class FieldZoneEnvironmentMove : MonoBehaviour {
 			int ballNumber = Random.Range(1, 101);
 			GameObject newBall = null;
 			if(ballNumber <= 25){
-				newBall = (GameObject)Instantiate(doublePointsBall, launcher.transform.position, launcher.transform.rotation);
+				newBall = Instantiate(doublePointsBall, launcher.transform.position, launcher.transform.rotation);
 			} else if (ballNumber > 25 && ballNumber <= 50){
-				newBall = (GameObject)Instantiate(energySurgeBall, launcher.transform.position, launcher.transform.rotation);
+				newBall = Instantiate(energySurgeBall, launcher.transform.position, launcher.transform.rotation);
 			} else {
-				newBall = (GameObject)Instantiate(ball, launcher.transform.position, launcher.transform.rotation);
+				newBall = Instantiate(ball, launcher.transform.position, launcher.transform.rotation);
 			}
 				
 			// The force is relative to the launcher-aligned rotation, so the random yaw above sets

@@ -31,8 +31,8 @@ public class Hammers : MonoBehaviour {
 		GameObject newSurge = null;
 		// Surges spawn 0.1 above each pylon, unrotated and unparented, so they stay put if the
 		// pylons move.
-		newSurge = (GameObject)Instantiate(energySurge, pylon1.transform.position + new Vector3(0,0.1f,0), Quaternion.Euler(0,0,0));
-		newSurge = (GameObject)Instantiate(energySurge, pylon2.transform.position + new Vector3(0,0.1f,0), Quaternion.Euler(0,0,0));
+		newSurge = Instantiate(energySurge, pylon1.transform.position + new Vector3(0,0.1f,0), Quaternion.Euler(0,0,0));
+		newSurge = Instantiate(energySurge, pylon2.transform.position + new Vector3(0,0.1f,0), Quaternion.Euler(0,0,0));
 	}
 
 	public void CrankSound(){

@@ -168,12 +168,12 @@ public class LevelManager : MonoBehaviour
 		{
 			if(matchSettings.playerAmount == 1)
 			{
-				newUI = (GameObject) Instantiate(singlePlayerUI, transform.position, transform.rotation);
+				newUI = Instantiate(singlePlayerUI, transform.position, transform.rotation);
 				finalAmountOfPlayers = 1;
 			}
 			else if(matchSettings.playerAmount == 2)
 			{
-				newUI = (GameObject) Instantiate(multiplayerUI, transform.position, transform.rotation);
+				newUI = Instantiate(multiplayerUI, transform.position, transform.rotation);
 				finalAmountOfPlayers = 2;
 			}
 		}
@@ -181,12 +181,12 @@ public class LevelManager : MonoBehaviour
 		{
 			if(amountOfPlayers == 1)
 			{
-				newUI = (GameObject) Instantiate(singlePlayerUI, transform.position, transform.rotation);
+				newUI = Instantiate(singlePlayerUI, transform.position, transform.rotation);
 				finalAmountOfPlayers = 1;
 			}
 			else if(amountOfPlayers == 2)
 			{
-				newUI = (GameObject) Instantiate(multiplayerUI, transform.position, transform.rotation);
+				newUI = Instantiate(multiplayerUI, transform.position, transform.rotation);
 				finalAmountOfPlayers = 2;
 			}
 			
@@ -471,14 +471,14 @@ public class LevelManager : MonoBehaviour
 			    // twice-as-many milestone below can unlock.
 			    if(arena == "IceZone" && matchSettings != null && matchSettings.player2SelectedCharacter == "FroBall" && PlayerPrefs.GetInt("FroBallMilestone") == 0)
 			    {
-				    newMilestone = Instantiate(milestoneCanvas) as Canvas;
+				    newMilestone = Instantiate(milestoneCanvas);
 				    ((Milestone)newMilestone.GetComponent(typeof(Milestone))).MilestoneUnlocked(1);
 				    PlayerPrefs.SetInt("FroBallMilestone", 1);
 				    PlayerPrefs.Save();
 			    }
 			    else if(arena == "DesertZone" && matchSettings != null && matchSettings.player2SelectedCharacter == "SolarBall" && PlayerPrefs.GetInt("SolarBallMilestone") == 0)
 			    {
-				    newMilestone = Instantiate(milestoneCanvas) as Canvas;
+				    newMilestone = Instantiate(milestoneCanvas);
 				    ((Milestone)newMilestone.GetComponent(typeof(Milestone))).MilestoneUnlocked(2);
 				    PlayerPrefs.SetInt("SolarBallMilestone", 1);
 				    PlayerPrefs.Save();
@@ -486,7 +486,7 @@ public class LevelManager : MonoBehaviour
 			    }
 			    else if(arena == "RobotZone" && matchSettings != null && matchSettings.player2SelectedCharacter == "RoboBall" && PlayerPrefs.GetInt("RoboBallMilestone") == 0)
 			    {
-				    newMilestone = Instantiate(milestoneCanvas) as Canvas;
+				    newMilestone = Instantiate(milestoneCanvas);
 				    ((Milestone)newMilestone.GetComponent(typeof(Milestone))).MilestoneUnlocked(3);
 				    PlayerPrefs.SetInt("RoboBallMilestone", 1);
 				    PlayerPrefs.Save();
@@ -500,7 +500,7 @@ public class LevelManager : MonoBehaviour
 			    // player2Score at 0 any win passes, e.g. 3 against 0 meets 3 >= 0.
 			    if(player1Score >= player2Score * 2 && PlayerPrefs.GetInt("TwiceAsManyMilestone") == 0)
 			    {
-				    newMilestone = Instantiate(milestoneCanvas) as Canvas;
+				    newMilestone = Instantiate(milestoneCanvas);
 				    ((Milestone)newMilestone.GetComponent(typeof(Milestone))).MilestoneUnlocked(4);
 				    PlayerPrefs.SetInt("TwiceAsManyMilestone", 1);
 				    PlayerPrefs.Save();
@@ -704,13 +704,13 @@ public class LevelManager : MonoBehaviour
 			//If BallType is between 0 and 35, spawn a "Double Points" ball (35%)
 			if(randomBallType <= 35)
 			{
-				newBall = (GameObject) Instantiate(doublePointsBall, launchPoints[randomLauncher].transform.position,
+				newBall = Instantiate(doublePointsBall, launchPoints[randomLauncher].transform.position,
 													launchPoints[randomLauncher].transform.rotation);
 			}
 			//If BallType is between 36 and 70, spawn a "Energy Surge" ball (35%)
 			else if(randomBallType > 35 && randomBallType <= 70)
 			{
-				newBall = (GameObject) Instantiate(energySurgeBall, launchPoints[randomLauncher].transform.position,
+				newBall = Instantiate(energySurgeBall, launchPoints[randomLauncher].transform.position,
 													launchPoints[randomLauncher].transform.rotation);
 			}
 			else if(randomBallType > 70 && randomBallType <= 85)
@@ -723,31 +723,31 @@ public class LevelManager : MonoBehaviour
 					
 					if(randomSpecialMove == 1)
 					{
-						newBall = (GameObject) Instantiate(zapperBall, launchPoints[randomLauncher].transform.position,
+						newBall = Instantiate(zapperBall, launchPoints[randomLauncher].transform.position,
 													launchPoints[randomLauncher].transform.rotation);
 					}
 					else if(randomSpecialMove == 2)
 					{
-						newBall = (GameObject) Instantiate(surgePylonsBall, launchPoints[randomLauncher].transform.position,
+						newBall = Instantiate(surgePylonsBall, launchPoints[randomLauncher].transform.position,
 													launchPoints[randomLauncher].transform.rotation);
 					}
 					else if(randomSpecialMove == 3)
 					{
-						newBall = (GameObject) Instantiate(neutraliserBall, launchPoints[randomLauncher].transform.position,
+						newBall = Instantiate(neutraliserBall, launchPoints[randomLauncher].transform.position,
 													launchPoints[randomLauncher].transform.rotation);
 					}
 				}
 				else
 				{
 					//If Special Move was chosen, but special move ball is already in play, spawn a "Regular Ball"
-					newBall = (GameObject) Instantiate(ball, launchPoints[randomLauncher].transform.position,
+					newBall = Instantiate(ball, launchPoints[randomLauncher].transform.position,
 													launchPoints[randomLauncher].transform.rotation);
 				}
 			}
 			else
 			{
 				//If BallType is between 86 and 100, spawn a "Regular Ball" (15%)
-				newBall = (GameObject) Instantiate(ball, launchPoints[randomLauncher].transform.position,
+				newBall = Instantiate(ball, launchPoints[randomLauncher].transform.position,
 													launchPoints[randomLauncher].transform.rotation);
 			}
 			
@@ -759,13 +759,13 @@ public class LevelManager : MonoBehaviour
 		    //If BallType is between 0 and 25, spawn a "Double Points" ball (25%)
 			if(randomBallType <= 25)
 			{
-				newBall = (GameObject) Instantiate(doublePointsBall, launchPoints[randomLauncher].transform.position,
+				newBall = Instantiate(doublePointsBall, launchPoints[randomLauncher].transform.position,
 													launchPoints[randomLauncher].transform.rotation);
 			}
 			//If BallType is between 26 and 50, spawn a "Energy Surge" ball (25%)
 			else if(randomBallType > 25 && randomBallType <= 50)
 			{
-				newBall = (GameObject) Instantiate(energySurgeBall, launchPoints[randomLauncher].transform.position,
+				newBall = Instantiate(energySurgeBall, launchPoints[randomLauncher].transform.position,
 													launchPoints[randomLauncher].transform.rotation);
 			}
 			else if(randomBallType > 50 && randomBallType <= 75)
@@ -776,31 +776,31 @@ public class LevelManager : MonoBehaviour
 					
 					if(randomSpecialMove == 1)
 					{
-						newBall = (GameObject) Instantiate(zapperBall, launchPoints[randomLauncher].transform.position,
+						newBall = Instantiate(zapperBall, launchPoints[randomLauncher].transform.position,
 													launchPoints[randomLauncher].transform.rotation);
 					}
 					else if(randomSpecialMove == 2)
 					{
-						newBall = (GameObject) Instantiate(surgePylonsBall, launchPoints[randomLauncher].transform.position,
+						newBall = Instantiate(surgePylonsBall, launchPoints[randomLauncher].transform.position,
 													launchPoints[randomLauncher].transform.rotation);
 					}
 					else if(randomSpecialMove == 3)
 					{
-						newBall = (GameObject) Instantiate(neutraliserBall, launchPoints[randomLauncher].transform.position,
+						newBall = Instantiate(neutraliserBall, launchPoints[randomLauncher].transform.position,
 													launchPoints[randomLauncher].transform.rotation);
 					}
 				}
 				else
 				{
 					//If Special Move was chosen, but special move ball is already in play, spawn a "Regular Ball"
-					newBall = (GameObject) Instantiate(ball, launchPoints[randomLauncher].transform.position,
+					newBall = Instantiate(ball, launchPoints[randomLauncher].transform.position,
 													launchPoints[randomLauncher].transform.rotation);
 				}
 			}
 			else
 			{
 				//If BallType is between 76 and 100, spawn a "Regular Ball" (25%)
-				newBall = (GameObject) Instantiate(ball, launchPoints[randomLauncher].transform.position,
+				newBall = Instantiate(ball, launchPoints[randomLauncher].transform.position,
 													launchPoints[randomLauncher].transform.rotation);
 			}
 	    }		    
@@ -881,19 +881,19 @@ public class LevelManager : MonoBehaviour
 			//If BallType is between 0 and 25, spawn a "Double Points" ball (25%)
 			if(randomBallType <= 25)
 			{
-				newBall = (GameObject) Instantiate(doublePointsBall, launchPoints[launcherNumber].transform.position,
+				newBall = Instantiate(doublePointsBall, launchPoints[launcherNumber].transform.position,
 													launchPoints[launcherNumber].transform.rotation);
 			}
 			//If BallType is between 26 and 50, spawn a "Energy Surge" ball (25%)
 			else if(randomBallType > 25 && randomBallType <= 50)
 			{
-				newBall = (GameObject) Instantiate(energySurgeBall, launchPoints[launcherNumber].transform.position,
+				newBall = Instantiate(energySurgeBall, launchPoints[launcherNumber].transform.position,
 													launchPoints[launcherNumber].transform.rotation);
 			}
 			else
 			{
 				//If BallType is between 51 and 100, spawn a "Regular Ball" (50%)
-				newBall = (GameObject) Instantiate(ball, launchPoints[launcherNumber].transform.position,
+				newBall = Instantiate(ball, launchPoints[launcherNumber].transform.position,
 													launchPoints[launcherNumber].transform.rotation);
 			}
 	    
@@ -1011,7 +1011,7 @@ public class LevelManager : MonoBehaviour
 				player1StumpAnim.Play();
 				
 				//Zapper Special Move:
-				zapperSpecialMoveInstance = (GameObject) Instantiate(zapperSpecialMove, new Vector3(0, 0, 8), player1.transform.rotation);
+				zapperSpecialMoveInstance = Instantiate(zapperSpecialMove, new Vector3(0, 0, 8), player1.transform.rotation);
 			
 			}
 			else if(player == 2)
@@ -1031,7 +1031,7 @@ public class LevelManager : MonoBehaviour
 			
 				player2StumpAnim.Play();
 				
-				zapperSpecialMoveInstance = (GameObject) Instantiate(zapperSpecialMove, new Vector3(0, 0, -8), 
+				zapperSpecialMoveInstance = Instantiate(zapperSpecialMove, new Vector3(0, 0, -8), 
 																			Quaternion.Euler(0, 180, 0));
 			}
 		}
@@ -1060,7 +1060,7 @@ public class LevelManager : MonoBehaviour
 				player1StumpAnim.Play();
 				
 				//Surge Pylons Special Move:
-				surgePylonsSpecialMoveInstance = (GameObject) Instantiate(surgePylonsSpecialMove, new Vector3(0, 0, 8), player1.transform.rotation);
+				surgePylonsSpecialMoveInstance = Instantiate(surgePylonsSpecialMove, new Vector3(0, 0, 8), player1.transform.rotation);
 			}
 			else if(player == 2)
 			{
@@ -1078,7 +1078,7 @@ public class LevelManager : MonoBehaviour
 			
 				player2StumpAnim.Play();
 				
-				surgePylonsSpecialMoveInstance = (GameObject) Instantiate(surgePylonsSpecialMove, new Vector3(0, 0, -8), player2.transform.rotation);
+				surgePylonsSpecialMoveInstance = Instantiate(surgePylonsSpecialMove, new Vector3(0, 0, -8), player2.transform.rotation);
 			}
 		}
 		//Neutraliser Ball, Add 1 Point to the Player's score, Spawn Neutraliser Special Move infront of scorers' post
@@ -1109,7 +1109,7 @@ public class LevelManager : MonoBehaviour
 				player1StumpAnim.Play();
 			
 				//Special Move:
-				neutraliserSpecialMoveInstance = (GameObject) Instantiate(neutraliserSpecialMove, new Vector3(0, 0, 8), player1.transform.rotation);
+				neutraliserSpecialMoveInstance = Instantiate(neutraliserSpecialMove, new Vector3(0, 0, 8), player1.transform.rotation);
 			}
 			else if(player == 2)
 			{
@@ -1130,7 +1130,7 @@ public class LevelManager : MonoBehaviour
 			
 				player2StumpAnim.Play();
 			
-				neutraliserSpecialMoveInstance = (GameObject) Instantiate(neutraliserSpecialMove, new Vector3(0, 0, -8), player2.transform.rotation);
+				neutraliserSpecialMoveInstance = Instantiate(neutraliserSpecialMove, new Vector3(0, 0, -8), player2.transform.rotation);
 				
 			}
 		}
@@ -1254,12 +1254,12 @@ public class LevelManager : MonoBehaviour
 	    else if(arena == "FieldZone")
 	    {
 		    GameObject newFieldZoneEnvironmentMove = null;
-			newFieldZoneEnvironmentMove = (GameObject) Instantiate(fieldZoneEnvironmentMove);
+			newFieldZoneEnvironmentMove = Instantiate(fieldZoneEnvironmentMove);
 	    }
 	    else if(arena == "DesertZone")
 	    {
 		    GameObject newDesertZoneEnvironmentMove = null;
-			newDesertZoneEnvironmentMove = (GameObject) Instantiate(desertZoneEnvironmentMove);
+			newDesertZoneEnvironmentMove = Instantiate(desertZoneEnvironmentMove);
 		
 			// Desert and ice effects destroy themselves after a set time, while the field effect
 			// is left for its own object to remove.
@@ -1270,7 +1270,7 @@ public class LevelManager : MonoBehaviour
 	    else if(arena == "IceZone")
 	    {
 		    GameObject newIceZoneEnvironmentMove = null;
-			newIceZoneEnvironmentMove = (GameObject) Instantiate(iceZoneEnvironmentMove);
+			newIceZoneEnvironmentMove = Instantiate(iceZoneEnvironmentMove);
 			
 			int yLocStart = -3;
 			Vector3 icePosition = newIceZoneEnvironmentMove.transform.position;

@@ -17,7 +17,7 @@ public class MainMenuCharacterEmpty : MonoBehaviour {
     
     public virtual void LoadCharacter(string name ) {
         if( name == "KeeperBall" ) {
-            newCharacter = (GameObject)Instantiate( keeperBall, gameObject.transform.position, Quaternion.Euler( 0, 45, 0 ) );
+            newCharacter = Instantiate( keeperBall, gameObject.transform.position, Quaternion.Euler( 0, 45, 0 ) );
             newCharacter.transform.parent = gameObject.transform;
             // The lookup path depends on Unity's "(Clone)" suffix and the prefab's own name, so
             // renaming the prefab or a child breaks Find and throws on .gameObject.
@@ -25,19 +25,19 @@ public class MainMenuCharacterEmpty : MonoBehaviour {
             playerCharacterMouth = transform.Find( "Menu Nino La Vida(Clone)/NinoLaVidaMouth" ).gameObject;
         }
         else if( name == "FroBall" ) {
-            newCharacter = (GameObject)Instantiate( froBall, gameObject.transform.position, Quaternion.Euler( 0, -90, 0 ) );
+            newCharacter = Instantiate( froBall, gameObject.transform.position, Quaternion.Euler( 0, -90, 0 ) );
             newCharacter.transform.parent = gameObject.transform;
             playerCharacterEyes = transform.Find( "MenuFroBall(Clone)/FroBallEyes" ).gameObject;
             playerCharacterMouth = transform.Find( "MenuFroBall(Clone)/FroBallMouth" ).gameObject;
         }
         else if( name == "SolarBall" ) {
-            newCharacter = (GameObject)Instantiate( solarBall, gameObject.transform.position, Quaternion.Euler( 0, -90, 0 ) );
+            newCharacter = Instantiate( solarBall, gameObject.transform.position, Quaternion.Euler( 0, -90, 0 ) );
             newCharacter.transform.parent = gameObject.transform;
             playerCharacterEyes = transform.Find( "MenuSolarBall(Clone)/SolarBallEyes" ).gameObject;
             playerCharacterMouth = transform.Find( "MenuSolarBall(Clone)/SolarBallMouth" ).gameObject;
         }
         else if( name == "RoboBall" ) {
-            newCharacter = (GameObject)Instantiate( roboBall, gameObject.transform.position, Quaternion.Euler( 0, -90, 0 ) );
+            newCharacter = Instantiate( roboBall, gameObject.transform.position, Quaternion.Euler( 0, -90, 0 ) );
             newCharacter.transform.parent = gameObject.transform;
             playerCharacterEyes = transform.Find( "MenuRoboBall(Clone)/RoboBallEyes" ).gameObject;
             // The robo model has no mouth; clearing this stops a mouth kept from an earlier load

@@ -141,20 +141,20 @@ public class MainMenuScript : MonoBehaviour
 		{
 			RenderSettings.ambientLight = new Color32 (44, 51, 124, 255);
 			RenderSettings.skybox = iceSkybox;
-			newLevel = (GameObject)Instantiate(iceZoneMenu);
+			newLevel = Instantiate(iceZoneMenu);
 		}
 		else if (randomLevel == 3 && PlayerPrefs.GetInt("SolarBallMilestone") == 1)
 		{
 			RenderSettings.ambientLight = new Color32 (255, 255, 255, 255);
 			RenderSettings.skybox = desertSkybox;
-			newLevel = (GameObject)Instantiate(desertZoneMenu);
+			newLevel = Instantiate(desertZoneMenu);
 		}
 		else if (randomLevel == 4 && PlayerPrefs.GetInt("RoboBallMilestone") == 1)
 		{
 			// The robot zone sets no skybox, so the skybox from before stays in place. The same is
 			// true in PlayerCharacter and Level.
 			RenderSettings.ambientLight = new Color32 (73, 73, 73, 255);
-			newLevel = (GameObject)Instantiate(robotZoneMenu);
+			newLevel = Instantiate(robotZoneMenu);
 		}
 		else
 		{
@@ -162,7 +162,7 @@ public class MainMenuScript : MonoBehaviour
 			// identical here, in PlayerCharacter and in Level.
 			RenderSettings.ambientLight = new Color32 (122, 122, 122, 255);
 			RenderSettings.skybox = fieldSkybox;
-			newLevel = (GameObject)Instantiate(fieldZoneMenu);
+			newLevel = Instantiate(fieldZoneMenu);
 		}
 		
 		//checks to see if the intro has not been played and then plays and flags as hasplayed or passes to startscreen
@@ -397,7 +397,7 @@ public class MainMenuScript : MonoBehaviour
 				Destroy(newLevel);
 				RenderSettings.ambientLight = new Color32 (122, 122, 122, 255);
 				RenderSettings.skybox = fieldSkybox;
-				newLevel = (GameObject)Instantiate(fieldZoneMenu);
+				newLevel = Instantiate(fieldZoneMenu);
 				// The freshly spawned zone prefab brings its own "Player 1", which is found and
 				// hidden again.
 				player1 = GameObject.Find("Player 1");
@@ -440,7 +440,7 @@ public class MainMenuScript : MonoBehaviour
 				Destroy(newLevel);
 				RenderSettings.ambientLight = new Color32 (44, 51, 124, 255);
 				RenderSettings.skybox = iceSkybox;
-				newLevel = (GameObject)Instantiate(iceZoneMenu);
+				newLevel = Instantiate(iceZoneMenu);
 				player1 = GameObject.Find("Player 1");
 				player1.SetActive(false);
 				matchSettings.SetLevel("IceZone");
@@ -480,7 +480,7 @@ public class MainMenuScript : MonoBehaviour
 				Destroy(newLevel);
 				RenderSettings.ambientLight = new Color32 (255, 255, 255, 255);
 				RenderSettings.skybox = desertSkybox;
-				newLevel = (GameObject)Instantiate(desertZoneMenu);
+				newLevel = Instantiate(desertZoneMenu);
 				player1 = GameObject.Find("Player 1");
 				player1.SetActive(false);
 
@@ -519,7 +519,7 @@ public class MainMenuScript : MonoBehaviour
 				//defaults the level to the robot zone and routes straight to the play screen
 				Destroy(newLevel);
 				RenderSettings.ambientLight = new Color32 (73, 73, 73, 255);
-				newLevel = (GameObject)Instantiate(robotZoneMenu);
+				newLevel = Instantiate(robotZoneMenu);
 				player1 = GameObject.Find("Player 1");
 				player1.SetActive(false);
 				matchSettings.SetLevel("RobotZone");
@@ -624,7 +624,7 @@ public class MainMenuScript : MonoBehaviour
 		{
 			RenderSettings.ambientLight = new Color32 (122, 122, 122, 255);
 			RenderSettings.skybox = fieldSkybox;
-			newLevel = (GameObject)Instantiate(fieldZoneMenu);
+			newLevel = Instantiate(fieldZoneMenu);
 			player1 = GameObject.Find("Player 1");
 			player1.SetActive(false);
 		}
@@ -632,7 +632,7 @@ public class MainMenuScript : MonoBehaviour
 		{
 			RenderSettings.ambientLight = new Color32 (255, 255, 255, 255);
 			RenderSettings.skybox = desertSkybox;
-			newLevel = (GameObject)Instantiate(desertZoneMenu);
+			newLevel = Instantiate(desertZoneMenu);
 			player1 = GameObject.Find("Player 1");
 			player1.SetActive(false);
 		}
@@ -640,14 +640,14 @@ public class MainMenuScript : MonoBehaviour
 		{
 			RenderSettings.ambientLight = new Color32 (44, 51, 124, 255);
 			RenderSettings.skybox = iceSkybox;
-			newLevel = (GameObject)Instantiate(iceZoneMenu);
+			newLevel = Instantiate(iceZoneMenu);
 			player1 = GameObject.Find("Player 1");
 			player1.SetActive(false);
 		}
 		else if (level == "RobotZone")
 		{
 			RenderSettings.ambientLight = new Color32 (73, 73, 73, 255);
-			newLevel = (GameObject)Instantiate(robotZoneMenu);
+			newLevel = Instantiate(robotZoneMenu);
 			player1 = GameObject.Find("Player 1");
 			player1.SetActive(false);
 		}
@@ -937,7 +937,7 @@ public class MainMenuScript : MonoBehaviour
 		}
 		
 		//creates the credits widget
-		newCredits = (Canvas)Instantiate(creditsCanvas);
+		newCredits = Instantiate(creditsCanvas);
 
 		//re-enables the back button once the animation has played
 		backButton.interactable = true;

@@ -90,17 +90,17 @@ public class MenuBalls : MonoBehaviour
 		
 		if (col.gameObject.tag == "EscapeBoundary")
 		{
-			sparks = (ParticleSystem)Instantiate(smoke, gameObject.transform.position, gameObject.transform.rotation);
+			sparks = Instantiate(smoke, gameObject.transform.position, gameObject.transform.rotation);
 			Destroy(gameObject);
 		}
 		else if (col.gameObject.name == "ColSouth")
 		{
-			sparks = (ParticleSystem)Instantiate(smoke, new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + 0.25f, gameObject.transform.position.z), gameObject.transform.rotation);
+			sparks = Instantiate(smoke, new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + 0.25f, gameObject.transform.position.z), gameObject.transform.rotation);
 			Destroy(gameObject);
 		}
 		else if (col.gameObject.name == "ColNorth")
 		{
-			sparks = (ParticleSystem)Instantiate(smoke, new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + 0.25f, gameObject.transform.position.z), gameObject.transform.rotation);
+			sparks = Instantiate(smoke, new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + 0.25f, gameObject.transform.position.z), gameObject.transform.rotation);
 			Destroy(gameObject);
 		}
 		else if (col.gameObject.tag == "Player" || col.gameObject.tag == "Iceberg")
@@ -127,19 +127,19 @@ public class MenuBalls : MonoBehaviour
 		}
 		else if (col.gameObject.tag == "Zapper")
 		{
-			sparks = (ParticleSystem)Instantiate(smoke, gameObject.transform.position, gameObject.transform.rotation);
+			sparks = Instantiate(smoke, gameObject.transform.position, gameObject.transform.rotation);
 			Destroy(gameObject);
 		}
 		else if (col.gameObject.tag == "Environment" && constantVelocity >= (maxSpeed / 2))
 		{
 			if (matchSettings.selectedLevel == "FieldZone")
-				contactPoints = (ParticleSystem)Instantiate(fieldZoneContactParticles, col.contacts[0].point, Quaternion.LookRotation(col.contacts[0].normal));
+				contactPoints = Instantiate(fieldZoneContactParticles, col.contacts[0].point, Quaternion.LookRotation(col.contacts[0].normal));
 			else if (matchSettings.selectedLevel == "IceZone")
-				contactPoints = (ParticleSystem)Instantiate(iceZoneContactParticles, col.contacts[0].point, Quaternion.LookRotation(col.contacts[0].normal));
+				contactPoints = Instantiate(iceZoneContactParticles, col.contacts[0].point, Quaternion.LookRotation(col.contacts[0].normal));
 			else if (matchSettings.selectedLevel == "DesertZone")
-				contactPoints = (ParticleSystem)Instantiate(desertZoneContactParticles, col.contacts[0].point, Quaternion.LookRotation(col.contacts[0].normal));
+				contactPoints = Instantiate(desertZoneContactParticles, col.contacts[0].point, Quaternion.LookRotation(col.contacts[0].normal));
 			else if (matchSettings.selectedLevel == "RobotZone")
-				contactPoints = (ParticleSystem)Instantiate(robotZoneContactParticles, col.contacts[0].point, Quaternion.LookRotation(col.contacts[0].normal));
+				contactPoints = Instantiate(robotZoneContactParticles, col.contacts[0].point, Quaternion.LookRotation(col.contacts[0].normal));
 		}
 		else
 		{

@@ -44,11 +44,11 @@ public class MenuLauncher : MonoBehaviour
 		GameObject bullet = null;
 		
 		if (randomNumber <= 30)		
-			bullet = (GameObject)Instantiate(doublePointsBall, gameObject.transform.position, gameObject.transform.rotation);
+			bullet = Instantiate(doublePointsBall, gameObject.transform.position, gameObject.transform.rotation);
 		else if (randomNumber > 30 && randomNumber <= 60)
-			bullet = (GameObject)Instantiate(energySurgeBall, gameObject.transform.position, gameObject.transform.rotation);
+			bullet = Instantiate(energySurgeBall, gameObject.transform.position, gameObject.transform.rotation);
 		else
-			bullet = (GameObject)Instantiate(ball, gameObject.transform.position, gameObject.transform.rotation);
+			bullet = Instantiate(ball, gameObject.transform.position, gameObject.transform.rotation);
 			
 		// The launch speed of 10 is set here; MenuBalls then sets its own speed in Update.
 		bullet.GetComponent<Rigidbody>().velocity = bullet.transform.forward * 10;	

@@ -33,19 +33,19 @@ public class Neutraliser : MonoBehaviour {
 		if(GameObject.Find("GameSystem")){	
 			// In one-player mode the surge sits under the neutraliser at height 0.5, unrotated.
 			if(matchSettings.playerAmount == 1)
-				newSurge = (GameObject)Instantiate(energySurge, new Vector3(gameObject.transform.position.x, 0.5f, gameObject.transform.position.z), Quaternion.Euler(0,0,0));
+				newSurge = Instantiate(energySurge, new Vector3(gameObject.transform.position.x, 0.5f, gameObject.transform.position.z), Quaternion.Euler(0,0,0));
 			else if(matchSettings.playerAmount == 2){
 				// In two-player mode the sign of Z picks which base gets the surge, placed at that
 				// base's fixed Z and tipped 90 degrees on X.
 				if(gameObject.transform.position.z > 0){ // Back Base
-					newSurge = (GameObject)Instantiate(energySurge, new Vector3(gameObject.transform.position.x, 0.5f, 7.2f), Quaternion.Euler(90,0,0));
+					newSurge = Instantiate(energySurge, new Vector3(gameObject.transform.position.x, 0.5f, 7.2f), Quaternion.Euler(90,0,0));
 				}
 				else{ // Front Base
-					newSurge = (GameObject)Instantiate(energySurge, new Vector3(gameObject.transform.position.x, 0.5f, -8.77f), Quaternion.Euler(90,0,0));					
+					newSurge = Instantiate(energySurge, new Vector3(gameObject.transform.position.x, 0.5f, -8.77f), Quaternion.Euler(90,0,0));					
 				}
 			}
 		}
 		else
-			newSurge = (GameObject)Instantiate(energySurge, new Vector3(gameObject.transform.position.x, 0.5f, gameObject.transform.position.z), Quaternion.Euler(0,0,0));
+			newSurge = Instantiate(energySurge, new Vector3(gameObject.transform.position.x, 0.5f, gameObject.transform.position.z), Quaternion.Euler(0,0,0));
 	}
 }

@@ -8,12 +8,12 @@ public class Player2ScriptDisable : MonoBehaviour
     {
         this.matchSettings = (MatchSettings)GameObject.Find("GameSystem").GetComponent(typeof(MatchSettings));
         // One player: the human controller is removed so this player falls to AIControl.
-        if ((float)this.matchSettings.playerAmount == 1f)
+        if (this.matchSettings.playerAmount == 1)
         {
             UnityEngine.Object.Destroy((PlayerControl)base.GetComponent(typeof(PlayerControl)));
             return;
         }
-        if ((float)this.matchSettings.playerAmount == 2f)
+        if (this.matchSettings.playerAmount == 2)
         {
             UnityEngine.Object.Destroy((AIControl)base.GetComponent(typeof(AIControl)));
             // Two players: the AI and the medium AI trigger are removed; other counts change

@@ -187,7 +187,7 @@ public class PlayerControl : MonoBehaviour
 		// is true.
 		if(uiPlayer == true)
 		{
-			newEnergyAmount = (GameObject)Instantiate(energyAmount, new Vector3(0,0,this.gameObject.transform.position.z + 1.2f), this.gameObject.transform.rotation);
+			newEnergyAmount = Instantiate(energyAmount, new Vector3(0,0,this.gameObject.transform.position.z + 1.2f), this.gameObject.transform.rotation);
 			energyRend = newEnergyAmount.GetComponent<Renderer>();
 			
 			if(playerName == "KeeperBall")
@@ -845,7 +845,7 @@ public class PlayerControl : MonoBehaviour
 
 			// The surge effect is parented to the ball so it follows it, and it is placed 0.45
 			// below the ball's centre.
-			energySurgeObject = (GameObject)Instantiate(energySurge, gameObject.transform.position, gameObject.transform.rotation);
+			energySurgeObject = Instantiate(energySurge, gameObject.transform.position, gameObject.transform.rotation);
 			energySurgeObject.transform.parent = gameObject.transform;
 			
 			float surgeY = energySurgeObject.transform.position.y - 0.45f;
@@ -911,13 +911,13 @@ public class PlayerControl : MonoBehaviour
 				// of the arena the ball is held in.
 				if(gameObject.transform.position.x < 0)
 				{
-					newSpecialMove = (GameObject)Instantiate(froBallSpecialMove, new Vector3(1.95f, -3, 8), gameObject.transform.rotation);
+					newSpecialMove = Instantiate(froBallSpecialMove, new Vector3(1.95f, -3, 8), gameObject.transform.rotation);
 					froBallSpecialMoveDirection = "Left";
 				}
 				
 				else if(gameObject.transform.position.x >= 0)
 				{
-					newSpecialMove = (GameObject)Instantiate(froBallSpecialMove, new Vector3(-4, -3, 8), gameObject.transform.rotation);
+					newSpecialMove = Instantiate(froBallSpecialMove, new Vector3(-4, -3, 8), gameObject.transform.rotation);
 					froBallSpecialMoveDirection = "Right";
 				}
 			}
@@ -926,13 +926,13 @@ public class PlayerControl : MonoBehaviour
 			{
 				if(gameObject.transform.position.x < 0)
 				{
-					newSpecialMove = (GameObject)Instantiate(froBallSpecialMove, new Vector3(4, -3, -8), gameObject.transform.rotation);
+					newSpecialMove = Instantiate(froBallSpecialMove, new Vector3(4, -3, -8), gameObject.transform.rotation);
 					froBallSpecialMoveDirection = "Left";
 				}
 				
 				else if(gameObject.transform.position.x >= 0)
 				{
-					newSpecialMove = (GameObject)Instantiate(froBallSpecialMove, new Vector3(-1.95f, -3, -8), gameObject.transform.rotation);
+					newSpecialMove = Instantiate(froBallSpecialMove, new Vector3(-1.95f, -3, -8), gameObject.transform.rotation);
 					froBallSpecialMoveDirection = "Right";
 				}
 			}
@@ -954,7 +954,7 @@ public class PlayerControl : MonoBehaviour
 		else if(name == "RoboBall")
 		{
 			roboBallSpecialMoveInPlay = true;
-			newSpecialMove = (GameObject)Instantiate(roboBallSpecialMove, gameObject.transform.position, Quaternion.Euler(new Vector3(0, -90, 0)));
+			newSpecialMove = Instantiate(roboBallSpecialMove, gameObject.transform.position, Quaternion.Euler(new Vector3(0, -90, 0)));
 			newSpecialMove.transform.parent = gameObject.transform;
 			
 			// There is a 1 s wind-up, then the opponent is frozen for 5 s, then a 1.5 s cooldown
@@ -995,7 +995,7 @@ public class PlayerControl : MonoBehaviour
 		else if(name == "SolarBall")
 		{
 			solarBallSpecialMoveInPlay = true;
-			newSpecialMove = (GameObject)Instantiate(solarBallSpecialMove, playerCharacter.transform.position, playerCharacter.transform.rotation);
+			newSpecialMove = Instantiate(solarBallSpecialMove, playerCharacter.transform.position, playerCharacter.transform.rotation);
 		
 			yield return new WaitForSeconds(10);
 			
@@ -1005,7 +1005,7 @@ public class PlayerControl : MonoBehaviour
 		else if(name == "KeeperBall")
 		{
 			keeperBallSpecialMoveInPlay = true;
-			newSpecialMove = (GameObject)Instantiate(keeperBallSpecialMove, gameObject.transform.position, gameObject.transform.rotation);
+			newSpecialMove = Instantiate(keeperBallSpecialMove, gameObject.transform.position, gameObject.transform.rotation);
 			newSpecialMove.transform.parent = gameObject.transform;
 			
 			yield return new WaitForSeconds(10);

@@ -30,9 +30,9 @@ public class SurgePylons : MonoBehaviour {
 		GameObject newSurge = null;
 		// Each surge is parented to its pylon, so it follows the pylon's movement and goes when
 		// the pylon is destroyed.
-		newSurge = (GameObject)Instantiate(energySurge, pylon1.transform.position, pylon1.transform.rotation);
+		newSurge = Instantiate(energySurge, pylon1.transform.position, pylon1.transform.rotation);
 		newSurge.transform.parent = pylon1.transform;
-		newSurge = (GameObject)Instantiate(energySurge, pylon2.transform.position, pylon2.transform.rotation);
+		newSurge = Instantiate(energySurge, pylon2.transform.position, pylon2.transform.rotation);
 		newSurge.transform.parent = pylon2.transform;
 	}
 
