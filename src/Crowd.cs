@@ -49,8 +49,8 @@ public class Crowd : MonoBehaviour
 	{
 		// Each caseNStarted flag makes a state's setup run once on entry; entering any state
 		// clears the other flags.
-		int StateVar = state;
-		if (StateVar == 0)
+		int currentState = state;
+		if (currentState == 0)
 		{
 			if (case0Started == false)
 			{
@@ -66,11 +66,11 @@ public class Crowd : MonoBehaviour
 				case4Started = false;
 			}
 		}
-		else if (StateVar == 1)
+		else if (currentState == 1)
 		{
 			return;
 		}
-		else if (StateVar == 2)
+		else if (currentState == 2)
 		{
 			if (case2Started == false)
 			{
@@ -87,7 +87,7 @@ public class Crowd : MonoBehaviour
 				case4Started = false;
 			}
 		}
-		else if (StateVar == 3)
+		else if (currentState == 3)
 		{
 			if (case3Started == false)
 			{
@@ -101,7 +101,7 @@ public class Crowd : MonoBehaviour
 				case4Started = false;
 			}
 		}
-		else if (StateVar == 4)
+		else if (currentState == 4)
 		{
 			if (case4Started == false)
 			{
@@ -123,18 +123,12 @@ public class Crowd : MonoBehaviour
 	/// </summary>
 	public virtual void LateUpdate()
 	{
-		float x;
-		
-		x = xPosition;
 		Vector3 positionX = transform.localPosition;
-		positionX.x = x;
+		positionX.x = xPosition;
 		transform.localPosition = positionX;
 		
-		float z;
-		
-		z = zPosition;
 		Vector3 positionZ = transform.localPosition;
-		positionZ.z = z;
+		positionZ.z = zPosition;
 		transform.localPosition = positionZ;
 		
 		Vector3 positionY = transform.localPosition;

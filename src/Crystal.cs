@@ -21,11 +21,11 @@ public class Crystal : MonoBehaviour {
 		if (oldCrystal != null)
 			DestroyImmediate (oldCrystal.gameObject);
 
-		Vector3 y = transform.rotation.eulerAngles;
-		y.y = Random.Range (0,360);
-		y.x = Random.Range (-30,30);
-		y.z = Random.Range (-30,30);
-		transform.rotation = Quaternion.Euler (y);
+		Vector3 euler = transform.rotation.eulerAngles;
+		euler.y = Random.Range (0,360);
+		euler.x = Random.Range (-30,30);
+		euler.z = Random.Range (-30,30);
+		transform.rotation = Quaternion.Euler (euler);
 
 		// The spawned crystal gets its parent's new rotation, then inherits the parent's scale
 		// once it is parented: its own scale is set back to the prefab's, since parenting keeps
@@ -49,11 +49,11 @@ public class Crystal : MonoBehaviour {
 		if (oldCrystal != null)
 			DestroyImmediate (oldCrystal.gameObject);
 
-		Vector3 y = transform.rotation.eulerAngles;
-		y.y = Random.Range (0,360);
-		y.x = Random.Range (-30,30);
-		y.z = Random.Range (-30,30);
-		transform.rotation = Quaternion.Euler (y);
+		Vector3 euler = transform.rotation.eulerAngles;
+		euler.y = Random.Range (0,360);
+		euler.x = Random.Range (-30,30);
+		euler.z = Random.Range (-30,30);
+		transform.rotation = Quaternion.Euler (euler);
 
 		GameObject spawnCrystal = Instantiate (crystal, gameObject.transform.position, gameObject.transform.rotation);
 		spawnCrystal.transform.parent = gameObject.transform;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -41,8 +40,8 @@ public class DesertZoneEnvironmentMove : MonoBehaviour
 
 	public virtual IEnumerator LaunchComets()
 	{
-		float targetZ = default(float);
-		float targetX = default(float);
+		float targetZ = 0f;
+		float targetX = 0f;
 		GameObject newComet = null;
 		// The sky is red while the comets fall; the skybox is a shared material, so its tint is
 		// put back afterwards.

@@ -93,9 +93,8 @@ public class FieldZoneEnvironmentMove : MonoBehaviour {
 			//y rotation to it to make the ball(s) head in different trajectories,
 			//an x & y trajectory will also be automatically set because of local values
 			randomLauncherRotation = Random.Range (0,360);
-			float zRotation = randomLauncherRotation;
 			Vector3 localRotation = moleEmpty.transform.localEulerAngles;
-			localRotation.y = zRotation;
+			localRotation.y = randomLauncherRotation;
 			moleEmpty.transform.localEulerAngles = localRotation;
 			
 			//set off the animation to instantly start, it will instantly start but due to the eyes

@@ -41,13 +41,13 @@ public class MusicScript : MonoBehaviour
         this.ChangeLoop(this.startLoop);
     }
 
-    public virtual void Mute(bool @bool)
+    public virtual void Mute(bool mute)
     {
         if (this.musicOff == true)
         {
             return;
         }
-        this.music.mute = @bool;
+        this.music.mute = mute;
     }
 
     public virtual System.Collections.IEnumerator MusicFadeIn(AudioClip newClip, float fullVolume)
