@@ -127,7 +127,7 @@ public static partial class Scenes
 		Shockwave shockwave = kit.solarBallMove.GetComponent<Shockwave>();
 		shockwave.speed = 0.5f;
 		shockwave.shockwaves = new GameObject[4];
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < shockwave.shockwaves.Length; i++)
 			shockwave.shockwaves[i] = Build.Obj("Shockwave" + (i + 1), kit.solarBallMove, typeof(MeshRenderer));
 		kit.solarBallMove.GetComponent<ShockwavePC>().shockwave2 = shockwave.shockwaves[1];
 		kit.solarBallMove.GetComponent<ShockwavePC>().shockwave4 = shockwave.shockwaves[3];

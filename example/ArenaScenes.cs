@@ -18,7 +18,7 @@ public static partial class Scenes
 		manager.ballInterval = 6;
 		manager.launchers = new GameObject[2];
 		manager.launchPoints = new GameObject[2];
-		for (int i = 0; i < 2; i++)
+		for (int i = 0; i < manager.launchers.Length; i++)
 		{
 			manager.launchers[i] = Launcher(name, i);
 			manager.launchPoints[i] = manager.launchers[i].transform.Find("LaunchPoint").gameObject;
@@ -49,8 +49,8 @@ public static partial class Scenes
 		manager.compWinsMusic = Build.Sound("CompWins", 3);
 		manager.gameOverMusic = Build.Sound("GameOver", 30);
 		manager.milestoneCanvas = MilestonePrefab();
-		manager.singlePlayerUI = UIPrefab(1, name);
-		manager.multiplayerUI = UIPrefab(2, name);
+		manager.singlePlayerUI = UIPrefab(1);
+		manager.multiplayerUI = UIPrefab(2);
 
 		GameObject music = Build.Obj("Music", null);
 		MusicSource("MusicSource1", music);
@@ -238,12 +238,12 @@ public static partial class Scenes
 	static GameObject DesertZoneMove(GameObject crystal)
 	{
 		GameObject surge = Surge("CometEnergySurge");
-		EnergySurgeScript crystals = surge.AddComponent<EnergySurgeScript>();
-		crystals.crystal = crystal;
-		crystals.xMin = -10;
-		crystals.xMax = 10;
-		crystals.zMin = -10;
-		crystals.zMax = 10;
+		EnergySurgeScript surgeScript = surge.AddComponent<EnergySurgeScript>();
+		surgeScript.crystal = crystal;
+		surgeScript.xMin = -10;
+		surgeScript.xMax = 10;
+		surgeScript.zMin = -10;
+		surgeScript.zMax = 10;
 		GameObject comet = Build.Prefab("Comet", typeof(Rigidbody), typeof(Collider), typeof(MeshRenderer), typeof(Comet));
 		comet.GetComponent<Rigidbody>().velocity = new Vector3(0, -5, 0);
 		comet.GetComponent<Comet>().energySurge = surge;
@@ -260,7 +260,7 @@ public static partial class Scenes
 		Build.Anim(move, "IceZoneEnvironmentMoveAnim");
 		IceZoneEnvironmentMove script = move.AddComponent<IceZoneEnvironmentMove>();
 		script.iceburgs = new GameObject[3];
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < script.iceburgs.Length; i++)
 			script.iceburgs[i] = Build.Tagged(Build.Obj("Iceberg" + (i + 1), move, typeof(Collider), typeof(MeshRenderer)), "Iceberg");
 		script.iceberg = Build.Sound("Iceberg");
 		return move;
@@ -298,7 +298,7 @@ public static partial class Scenes
 		Build.Sounds(stand);
 		CrowdManager manager = stand.AddComponent<CrowdManager>();
 		manager.crowd = new GameObject[4];
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < manager.crowd.Length; i++)
 		{
 			manager.crowd[i] = Build.Obj("CrowdFigure" + i, stand, typeof(MeshRenderer));
 			manager.crowd[i].transform.localPosition = new Vector3(i * 2 - 3, 0, 0);

@@ -10,7 +10,7 @@ public static partial class Scenes
 	/// human player (the UI slot is playerNumber - 1), the added-time banner, the game-over panel,
 	/// and the pause and tutorial prefabs it instantiates.
 	/// </summary>
-	static GameObject UIPrefab(int players, string arena)
+	static GameObject UIPrefab(int players)
 	{
 		GameObject ui = Build.Prefab(players + "PlayerUI", typeof(Canvas), typeof(UIManager));
 		Build.Sounds(ui);

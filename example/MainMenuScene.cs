@@ -213,7 +213,7 @@ public static partial class Scenes
 		Build.Sounds(stand);
 		CrowdManager manager = stand.AddComponent<CrowdManager>();
 		manager.crowd = new GameObject[4];
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < manager.crowd.Length; i++)
 		{
 			manager.crowd[i] = Build.Obj("CrowdFigure" + i, stand, typeof(MeshRenderer), typeof(Crowd));
 			manager.crowd[i].transform.localPosition = new Vector3(i - 1.5f, 0, 0);

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The main menu's jobs (1 to 10), played through the MainMenu scene as the example builds it.</summary>
+/// <summary>The main menu: settings, intro and start, setting up a match, back, options, milestones, credits, quit, the review-copy notice and the background play, played through the MainMenu scene as the example builds it.</summary>
 public class MainMenuTests
 {
 	const string Started = "PlayIntro=1";

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The match jobs 11 to 14, 19, 20 and 24 to 26, played through the arenas as the example builds them.</summary>
+/// <summary>A match: its start, serving, scoring, ball speed, arena events, the special balls' moves, crowds, sound and music, and scenery, played through the arenas as the example builds them.</summary>
 public class MatchTests
 {
 	const string Unlocked = "PlayIntro=1 NinoLaVidaMilestone=1";
@@ -60,7 +60,7 @@ public class MatchTests
 		return Game.Find<AudioSource>(path);
 	}
 
-	// Job 11
+	// Match start: UI, camera, players, countdown, tutorial and the time limit's steps.
 
 	[Theory]
 	[InlineData(1, "RobotZone", false, 0f)]
@@ -166,7 +166,7 @@ public class MatchTests
 		Assert.InRange(Level.ballIntervalIncrement - Time.time, interval - 0.1f, interval);
 	}
 
-	// Job 12
+	// Serving balls.
 
 	[Fact]
 	public void BallsAreServedFromTheLaunchersUpToTheLimitWithAShrinkingInterval()
@@ -222,7 +222,7 @@ public class MatchTests
 		Assert.Equal("FanStop", fan.GetComponent<AudioSource>().clip.name);
 	}
 
-	// Job 13
+	// Scoring.
 
 	[Fact]
 	public void AServedBallScoresByItsTypeAtEitherEndAndCountsTheGoal()
@@ -314,7 +314,7 @@ public class MatchTests
 		Assert.Equal(count - 1, Level.ballCount);
 	}
 
-	// Job 14
+	// Ball speed, trail and contact effects.
 
 	[Fact]
 	public void ABallKeepsItsSpeedAndSpeedsUpAtMostOnceASecondOnPlayerHitsUpToATrail()
@@ -370,7 +370,7 @@ public class MatchTests
 		Assert.Equal(!lit, ball.GetComponent<MeshRenderer>().receiveShadows);
 	}
 
-	// Job 19
+	// Arena events.
 
 	[Fact]
 	public void AnArenaEventRaisesThePitchAndBallSpeedWeakensTheLaunchersAndShakesTheCamera()
@@ -482,7 +482,7 @@ public class MatchTests
 		Assert.True(Program.Find("Main Camera").GetComponent<CameraShake>().shake_intensity > 0);
 	}
 
-	// Job 20
+	// The special balls' moves.
 
 	[Fact]
 	public void AServedSpecialBallRunsItsMoveAndSpecialMoveFinishedFreesTheNextOne()
@@ -525,7 +525,7 @@ public class MatchTests
 		Level.BallScored(player, ball);
 		string move = ball.Replace("Sphere(Clone)", "(Clone)");
 		Game.More("frames 1; send \"" + move + "\" PylonSurge; frames 1");
-		GameObject[] made = Engine.RootObjects.Where(o => o.name == "ArenaEnergySurge(Clone)").ToArray();
+		GameObject[] made = Named("ArenaEnergySurge(Clone)");
 		if (onPylons)
 			made = new[] { "Pylon1", "Pylon2" }.Select(p => Program.Find(move + "/" + p + "/ArenaEnergySurge(Clone)")).ToArray();
 		string at = string.Join(";", made.Select(s => s.transform.position).OrderBy(p => p.x)
@@ -553,7 +553,7 @@ public class MatchTests
 		Assert.Equal(0f, hum.volume);
 	}
 
-	// Job 24
+	// Crowds.
 
 	[Fact]
 	public void CrowdsWearRandomTexturesAndABriefCheerEndsAfterFiveCheers()
@@ -603,7 +603,7 @@ public class MatchTests
 		Assert.False(Source("Player2Crowd").isPlaying);
 	}
 
-	// Job 25
+	// Sound and music.
 
 	[Fact]
 	public void TheArenaMusicFadesInWithPlay()
@@ -654,7 +654,7 @@ public class MatchTests
 		Assert.Equal(effects, Game.Balls[0].GetComponent<AudioSource>() != null);
 	}
 
-	// Job 26
+	// Scenery, launcher and stumps sounds, kept objects.
 
 	[Fact]
 	public void SceneryScrollsTurnsTheSkyOrbitsRocksAndGrowsCrystals()

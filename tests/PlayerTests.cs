@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The players' jobs in a match (15 to 18, 21 to 23), played through the arenas as the example builds them.</summary>
+/// <summary>The players in a match: moving, the energy surge, special moves, the computer opponent, added time and game over, pause and the tutorial, played through the arenas as the example builds them.</summary>
 public class PlayerTests
 {
 	const string Started = "PlayIntro=1 NinoLaVidaMilestone=1 ";
@@ -33,8 +33,8 @@ public class PlayerTests
 	/// <summary>What physics reports when a ball meets another object, as `collide` does, but by reference (balls share names).</summary>
 	static void Hit(GameObject ball, string other)
 	{
-		GameObject wall = Program.Find(other);
-		Engine.Report(ball, "OnCollisionEnter", new Collision(wall, new[] { new ContactPoint(wall.transform.position, Vector3.up) }));
+		GameObject otherObject = Program.Find(other);
+		Engine.Report(ball, "OnCollisionEnter", new Collision(otherObject, new[] { new ContactPoint(otherObject.transform.position, Vector3.up) }));
 	}
 
 	static void Trigger(string path, GameObject ball)
@@ -107,7 +107,7 @@ public class PlayerTests
 		Assert.Equal(new[] { score1, score2 }, new[] { level.player1Score, level.player2Score });
 	}
 
-	// Job 15: moving a player.
+	// Moving a player.
 
 	[Fact]
 	public void KeysAndHoldButtonsMovePlayerOneWithinItsEdges()
@@ -194,7 +194,7 @@ public class PlayerTests
 		Assert.Equal(0f, robo.eulerAngles.x, 2);
 	}
 
-	// Job 16: energy surge.
+	// Energy surge.
 
 	[Fact]
 	public void AnEnergySurgeGoalFillsTheMeterAndTheKeySpendsItUnderThePlayer()
@@ -249,7 +249,7 @@ public class PlayerTests
 		Assert.NotNull(Program.Find("Player 2/EnergySurge(Clone)"));
 	}
 
-	// Job 17: special moves.
+	// Special moves.
 
 	[Theory]
 	[InlineData("KeeperBall", "Player 1/KeeperBallSpecialMove(Clone)", 10f)]
@@ -332,19 +332,19 @@ public class PlayerTests
 	{
 		Game.Match(1, "KeeperBall", "KeeperBall", "FieldZone");
 		Game.More(Times(3, "send \"Player 1\" IncreaseEnergySurge") + "; send 1PlayerUI(Clone) SpecialMoveButton 1; frames 1");
-		Transform team = Program.Find("Player 1/KeeperBallSpecialMove(Clone)/TagTeam2/NinoLaVidaMouth").transform;
-		Vector3 before = team.localEulerAngles;
+		Transform teamMouth = Program.Find("Player 1/KeeperBallSpecialMove(Clone)/TagTeam2/NinoLaVidaMouth").transform;
+		Vector3 before = teamMouth.localEulerAngles;
 		Game.More("hold \"Player 1 Left\" 1; wait 0.3");
-		Assert.NotEqual(before, team.localEulerAngles);
-		Assert.Equal(P1.playerCharacterMouth.transform.localEulerAngles, team.localEulerAngles);
+		Assert.NotEqual(before, teamMouth.localEulerAngles);
+		Assert.Equal(P1.playerCharacterMouth.transform.localEulerAngles, teamMouth.localEulerAngles);
 		Game.More("wait 1");
 		Assert.Equal(3f, X("Player 1"));
 		Game.More("hold \"Player 1 Left\" 0; hold \"Player 1 Right\" 1; wait 1");
-		Assert.Equal(P1.playerCharacterMouth.transform.localEulerAngles, team.localEulerAngles);
+		Assert.Equal(P1.playerCharacterMouth.transform.localEulerAngles, teamMouth.localEulerAngles);
 		Assert.Equal(-3f, X("Player 1"));
 	}
 
-	// Job 18: the computer opponent.
+	// The computer opponent.
 
 	[Fact]
 	public void TheComputerFollowsTheBallThatReachesItsTriggerUntilItTouchesIt()
@@ -418,7 +418,7 @@ public class PlayerTests
 			Game.Find<AICharacterCollider>("Player 2/AICharacterCollider") != null, Game.Find<AICharacterCollider>("Player 1/AICharacterCollider") != null });
 	}
 
-	// Job 21: added time and game over.
+	// Added time and game over.
 
 	[Fact]
 	public void AddedTimeServesTheDrawnMultiBallThenAWinShowsUnlocksAndRestarts()
@@ -492,7 +492,7 @@ public class PlayerTests
 			Assert.Equal(shown.Contains(key) || unlocked.Contains(key) ? 1 : 0, PlayerPrefs.GetInt(key));
 	}
 
-	// Job 22: pause.
+	// Pause.
 
 	[Fact]
 	public void PauseBackStopsTimeAndSoundUntilResumeAndTheOutroEnds()
@@ -527,7 +527,7 @@ public class PlayerTests
 		Assert.False(AudioListener.pause);
 	}
 
-	// Job 23: tutorial.
+	// Tutorial.
 
 	[Fact]
 	public void TheFirstMatchShowsTheTutorialWhoseExitUnlocksKeeperBallAndStartsPlay()
